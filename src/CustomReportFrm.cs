@@ -897,7 +897,7 @@ namespace VeldeRex
                 {                    
                     SqlCommand MyCommand;
 
-                    if (!this.chkSkipCustomer.Checked || !this.chkCallBack.Checked)
+                    if (!this.chkSkipCustomer.Checked && !this.chkCallBack.Checked)
                     {
                         MyCommand = new SqlCommand("", ((frmMain)MdiParent).sqlConnMain, MyTransaction);
                         MyCommand.CommandText = "INSERT INTO usrCustomerRptComplete (ExID, ID_Report, ID_Emp, CompletionDate, IsComplete) VALUES (" 
@@ -1035,7 +1035,7 @@ namespace VeldeRex
             for (int i = 0; i < customers.Length; i++)
             {
                 customers[i].setCheckedOutBy(-1);
-                customers[i].Save(sqlConnMain);
+                customers[i].Save(((frmMain)MdiParent).sqlConnMain);
             }
 
         }

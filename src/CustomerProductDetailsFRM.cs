@@ -235,31 +235,31 @@ namespace VeldeRex
                 reader.MoveToElement();
                 if (reader.Name == "ActKey")
                 {
-                    // This inner loop reads to the end of the document. Afterwards key and id hold
-                    // the values from the last TheKey and ModuleID nodes seen.
-                    while (reader.Read())
+                    // This inner loop reads to the end of this ActKey element. Afterwards key and
+                    // id hold the text of its TheKey and ModuleID elements.
+                    while (reader.Read() && !(reader.NodeType == XmlNodeType.EndElement && reader.Name == "ActKey"))
                     {
                         if (reader.Name == "TheKey")
                         {
-                            key = reader.Value;
+                            key = reader.ReadString();
                         }
                         else if (reader.Name == "ModuleID")
                         {
-                            id = reader.Value;
+                            id = reader.ReadString();
                         }
                     }
-                    // The same Count-1 bound as above applies. Only checked rows whose column 4
-                    // equals id are matched.
+                    // The same Count-1 bound as above applies. Only checked rows whose module code
+                    // (column 5) equals id are matched.
                     for (int g = 0; g < dataGridView1.Rows.Count - 1; g++)
                     {
                         try
                         {
-                            if (dataGridView1[0, g].Value.ToString() == "True" && dataGridView1[4, g].Value.ToString() == id)
+                            if (dataGridView1[0, g].Value.ToString() == "True" && dataGridView1[5, g].Value.ToString() == id)
                             {
                                 // Clearing the check box stops the row from being requested again
-                                // on the next run.
+                                // on the next run. The key goes into the ActivationKey column.
                                 dataGridView1[0, g].Value = false;
-                                dataGridView1[4, g].Value = key;
+                                dataGridView1[3, g].Value = key;
                             }
                         }
                         catch (Exception)

@@ -20,7 +20,6 @@ namespace VeldeRex
         /// A const is copied into every assembly that uses it, so changing it requires rebuilding
         /// those assemblies too, not just this one.
         /// </summary>
-        public const String KB_connectionString = "Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10;Port3306;Database=dorratec_support;user=kb_user;Password=<KB_PASSWORD>;Option=3;";
         public const String LP_connectionString = "packet size=4096;user id=sa;data source=203.0.113.20,21433;persist security info=True;initial catalog=LPWEB;password=<LP_PASSWORD>";
         public const String masterConnectionString = " packet size=4096;user id=websiteuser;data source=OFFICE-SERVER\\TORDEZO;persist security info=True;initial catalog=master;password=<DB_PASSWORD>";
         /// <summary>
@@ -28,8 +27,9 @@ namespace VeldeRex
         /// class is first used, and can be reassigned at run time. Every Globals instance then
         /// returns the new value.
         /// </summary>
-        public static String connectionString = Settings.Default.TordezoConn;
+        public static String connectionString = Settings.Default.DynacomConn;
         public static String CRM_connectionString = Settings.Default.CRMConn;
+        public static String KB_connectionString = Settings.Default.KBConn;
 
         /// <summary>
         /// Returns the shared static field, so all instances give the same string.

@@ -819,9 +819,9 @@ namespace VeldeRex
                                 + "WHERE SUBSTRING(ipt.Tel1,0,10) = p.Tel1 "
                                 + "or SUBSTRING(ipt.Name,0,10) LIKE p.Name";
             var reader = cmd.ExecuteReader();
-            while (reader.Read())
-            {
-            }
+            var duplicates = new DataTable("PossibleDuplicates");
+            duplicates.Load(reader);
+            this.dataGridView1.DataSource = duplicates;
 
             reader.Close();
             conn.Close();

@@ -93,7 +93,6 @@ namespace VeldeRex
 			// dataGridTableStyle1
 			// 
 			this.dataGridTableStyle1.DataGrid = this.dgAvailableCustomers;
-			this.dataGridTableStyle1.DataMember = "";
 			this.dataGridTableStyle1.GridColumnStyles.AddRange(new System.Windows.Forms.DataGridColumnStyle[] {
 																												  this.dgColumnID,
 																												  this.dgColumnName,

@@ -86,6 +86,7 @@ namespace VeldeRex
 			_activeCustomer = activeCustomer;
             ArticleEmailed = false;
 			LoadNoteTypes();
+			GetCustomerProducts(_activeCustomer);
 		}
 		/// <summary>
 		/// Clean up any resources being used.
@@ -724,7 +725,7 @@ namespace VeldeRex
 		{
 			ArticlePreviewer articlePreviewer = new ArticlePreviewer();
 
-			string MyConString = "Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10 ;Port3306;Database=support_kb;user=<db-user>;Password=<db-password>;Option=3;";
+			string MyConString = new Globals().getKBConnectionString();
 			OdbcConnection connection;
 			OdbcCommand command = new OdbcCommand();
 			connection = new OdbcConnection(MyConString);
@@ -755,7 +756,7 @@ namespace VeldeRex
 			// dialog still opens, with whatever lists were filled before the failure.
 			try
 			{
-				string MyConString = "Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10 ;Port3306;Database=support_kb;user=<db-user>;Password=<db-password>;Option=3;";
+				string MyConString = new Globals().getKBConnectionString();
 				OdbcConnection connection;
 				OdbcCommand command = new OdbcCommand();
 				connection = new OdbcConnection(MyConString);
@@ -812,7 +813,7 @@ namespace VeldeRex
 			{
 				MailMessage thisemail = new MailMessage("programmers@company.example", this._activeCustomer.getEmail());
 
-				string MyConString = "Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10 ;Port3306;Database=support_kb;user=<db-user>;Password=<db-password>;Option=3;";
+				string MyConString = new Globals().getKBConnectionString();
 				OdbcConnection connection;
 				OdbcCommand command = new OdbcCommand();
 				connection = new OdbcConnection(MyConString);
@@ -832,7 +833,7 @@ namespace VeldeRex
 					thisemail.Subject = "Response: " + knowledgeBase[1].ToString();
 				}
 				thisemail.IsBodyHtml = true;
-				SmtpClient send = new SmtpClient("mail-host.example");
+				SmtpClient send = new SmtpClient();
 				// Sending runs asynchronously, so the message below is shown before delivery
 				// finishes.
 				send.SendAsync(thisemail, new Object());
@@ -878,7 +879,7 @@ namespace VeldeRex
 		/// <param name="e"></param>
 		private void cmbProducts_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			string MyConString = "Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10 ;Port3306;Database=support_kb;user=<db-user>;Password=<db-password>;Option=3;";
+			string MyConString = new Globals().getKBConnectionString();
 			string val = cmbProducts.Text;
 			string ver = "";
 			

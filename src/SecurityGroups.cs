@@ -202,8 +202,18 @@ namespace VeldeRex
 			this.LoadGroups();
 		}
 
+		/// <summary>
+		/// Adds a group with the name in the Name box and lists it.
+		/// </summary>
 		private void btnNew_Click(object sender, EventArgs e)
 		{
+			SqlConnection sqlConnection = new SqlConnection(Globals.CRM_connectionString);
+			sqlConnection.Open();
+			SqlCommand sqlCommand = new SqlCommand("INSERT INTO App_Security_Groups (Name) VALUES (@Name)", sqlConnection);
+			sqlCommand.Parameters.AddWithValue("@Name", this.textBox1.Text);
+			sqlCommand.ExecuteNonQuery();
+			sqlConnection.Close();
+			this.LoadGroups();
 		}
 
 		protected override void Dispose(bool disposing)
