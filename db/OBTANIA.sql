@@ -18,7 +18,7 @@ CREATE TABLE App_Users_Security_Groups (
 CREATE TABLE usrUserType (
     ID int NOT NULL PRIMARY KEY,
     Code nvarchar(20) NULL,
-    Name nvarchar(50) NULL,
+    DisplayOrder int NULL,
     Description nvarchar(100) NULL
 );
 
@@ -131,10 +131,10 @@ CREATE TABLE Import_Prospects_Temp (
     Source nvarchar(50) NULL
 );
 
-INSERT INTO usrUserType (ID, Code, Name, Description) VALUES (1, 'EU', 'End user', 'End user');
-INSERT INTO usrUserType (ID, Code, Name, Description) VALUES (2, 'RS', 'Reseller', 'Reseller');
-INSERT INTO usrUserType (ID, Code, Name, Description) VALUES (3, 'BO', 'Both', 'Both - End user and reseller');
-INSERT INTO usrUserType (ID, Code, Name, Description) VALUES (4, 'AD', 'Admin', 'Admin');
+INSERT INTO usrUserType (ID, Code, DisplayOrder, Description) VALUES (1, 'EU', 1, 'End user');
+INSERT INTO usrUserType (ID, Code, DisplayOrder, Description) VALUES (2, 'RS', 2, 'Reseller');
+INSERT INTO usrUserType (ID, Code, DisplayOrder, Description) VALUES (3, 'BO', 3, 'Both - End user and reseller');
+INSERT INTO usrUserType (ID, Code, DisplayOrder, Description) VALUES (4, 'AD', 4, 'Admin');
 INSERT INTO usrNoteTypes (Name, LaterExecution) VALUES ('Call', 0);
 INSERT INTO usrNoteTypes (Name, LaterExecution) VALUES ('Email', 0);
 INSERT INTO usrNoteTypes (Name, LaterExecution) VALUES ('Task', 1);

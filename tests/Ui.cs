@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DorraTecDLL.Business;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VeldeRex.Tests
+{
+    /// <summary>
+    /// Drives the program's screens: runs a test on its own UI thread, answers the dialogs the
+    /// screens open (in the order they open), and reaches the screens' private parts.
+    /// </summary>
+    public static class Ui
+    {
+        private static readonly Queue<Action<Form>> Answers = new Queue<Action<Form>>();
+        private static readonly HashSet<Form> Answered = new HashSet<Form>();
+        public static readonly List<string> Messages = new List<string>();
+
+        /// <summary>
+        /// Runs the body on a new STA thread with the program's working directory, so the
+        /// program's relative paths (alg/, Imports.ini) resolve as at its start.
+        /// </summary>
+        public static void Run(Action body)
+        {
+            GC.KeepAlive(Data.Main);
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(frmMain).Assembly.Location);
+            Exception failure = null;
+            Thread thread = new Thread(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                timer.Interval = 50;
+                timer.Tick += delegate { AnswerDialogs(); };
+                timer.Start();
+                try
+                {
+                    body();
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    timer.Stop();
+                    foreach (Form form in new List<Form>(OpenForms())) form.Dispose();
+                    Answers.Clear();
+                    Answered.Clear();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            if (!thread.Join(TimeSpan.FromMinutes(2))) throw new TimeoutException("The screens did not finish.");
+            if (failure != null) throw new Exception(failure.Message, failure);
+        }
+
+        /// <summary>
+        /// Queues the answer to the next dialog (a modal form or a message box) that opens.
+        /// </summary>
+        public static void Answer(Action<Form> answer)
+        {
+            Answers.Enqueue(answer);
+        }
+
+        /// <summary>
+        /// Answers the next dialog with the button that gives this result; a message box's text is
+        /// kept in Messages.
+        /// </summary>
+        public static void Answer(DialogResult result)
+        {
+            Answer(form => form.DialogResult = result);
+        }
+
+        private static List<Form> OpenForms()
+        {
+            List<Form> forms = new List<Form>();
+            foreach (Form form in Application.OpenForms) forms.Add(form);
+            return forms;
+        }
+
+        private static void AnswerDialogs()
+        {
+            foreach (Form form in OpenForms())
+            {
+                if (!form.Modal || !form.Visible || Answered.Contains(form)) continue;
+                Answered.Add(form);
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text != null) Messages.Add((string)text.GetValue(form));
+                if (Answers.Count > 0) Answers.Dequeue()(form);
+                else form.DialogResult = DialogResult.Cancel;
+            }
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)FindField(owner.GetType(), field).GetValue(owner);
+        }
+
+        public static void Call(object owner, string method, params object[] arguments)
+        {
+            Type type = owner.GetType();
+            while (type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static) == null) type = type.BaseType;
+            MethodInfo info = type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+            if (arguments.Length == 0 && info.GetParameters().Length == 2) arguments = new object[] { owner, EventArgs.Empty };
+            try
+            {
+                info.Invoke(owner, arguments);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        /// <summary>
+        /// Clicks a menu entry of the main window, a named one or, with entry, its entry-th child.
+        /// </summary>
+        public static void Menu(frmMain main, string item, int entry = -1)
+        {
+            MenuItem menuItem = Get<MenuItem>(main, item);
+            (entry < 0 ? menuItem : menuItem.MenuItems[entry]).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static FieldInfo FindField(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (field != null) return field;
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>
+        /// The newest MDI child of this type that the main window opened.
+        /// </summary>
+        public static T Child<T>(frmMain main) where T : Form
+        {
+            Application.DoEvents();
+            for (int i = main.MdiChildren.Length - 1; i >= 0; i--)
+            {
+                if (main.MdiChildren[i] is T) return (T)main.MdiChildren[i];
+            }
+            throw new Exception("No " + typeof(T).Name + " is open.");
+        }
+
+        /// <summary>
+        /// The main window as Program opens it, shown, for an employee the test stores.
+        /// </summary>
+        public static frmMain MainWindow(out Employee employee)
+        {
+            string name = Data.Unique("emp");
+            int id = Data.Insert(Data.Crm, "App_Users", "ScreenName", name, "Password", "pw");
+            Data.Insert(Data.Main, "usrStaffEmployees", "ID", id, "ScreenName", name);
+            employee = new Employee(id);
+            frmMain main = new frmMain(employee);
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        public static frmMain MainWindow()
+        {
+            Employee employee;
+            return MainWindow(out employee);
+        }
+    }
+}
