@@ -111,6 +111,8 @@ namespace VeldeRex
         /// </summary>
         private void dgvCustProducts_SelectionChanged(object sender, EventArgs e)
         {
+            // Mono's grid raises this while it rebinds, when there is no current row yet.
+            if (dgvCustProducts.CurrentRow == null) return;
             try
             {
                 int custProdID;

@@ -164,8 +164,8 @@ namespace VeldeRex
 		{
 			if (!HasCurrentCustomer()) return;
 			CustomerProducts customerProducts = new CustomerProducts(this);
-			customerProducts.Show();
 			customerProducts.setActiveCustomer(new CustomerDM().LoadCustomer(_currentCustomer, sqlConnMain));
+			customerProducts.Show();
 		}
 
 		private void menuItem5_Click(object sender, System.EventArgs e)
@@ -176,8 +176,8 @@ namespace VeldeRex
 		private void productModulesEntry_Click(object sender, System.EventArgs e)
 		{
 			CustomerProductDetailsFRM productDetails = new CustomerProductDetailsFRM(this);
-			productDetails.Show();
 			productDetails.setActiveCustomerProduct((int)((MenuItem)sender).Tag);
+			productDetails.Show();
 		}
 
 		private void menuItem6_Click(object sender, System.EventArgs e)

@@ -29,6 +29,7 @@ namespace VeldeRex.Tests
         public static void Run(Action body)
         {
             GC.KeepAlive(Data.Main);
+            Messages.Clear();
             Environment.CurrentDirectory = Path.GetDirectoryName(typeof(frmMain).Assembly.Location);
             Exception failure = null;
             Thread thread = new Thread(() =>
@@ -91,9 +92,17 @@ namespace VeldeRex.Tests
                 Answered.Add(form);
                 FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 if (text != null) Messages.Add((string)text.GetValue(form));
+                if (form is ThreadExceptionDialog) throw new Exception("Unhandled exception: " + DescribeControls(form));
                 if (Answers.Count > 0) Answers.Dequeue()(form);
                 else form.DialogResult = DialogResult.Cancel;
             }
+        }
+
+        private static string DescribeControls(Control control)
+        {
+            string text = control.Text;
+            foreach (Control child in control.Controls) text += " | " + DescribeControls(child);
+            return text;
         }
 
         public static T Get<T>(object owner, string field)
@@ -125,6 +134,23 @@ namespace VeldeRex.Tests
             MenuItem menuItem = Get<MenuItem>(main, item);
             (entry < 0 ? menuItem : menuItem.MenuItems[entry]).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Clicks the entry of a main window menu that stands for this ID.
+        /// </summary>
+        public static void MenuEntry(frmMain main, string item, object tag)
+        {
+            foreach (MenuItem entry in Get<MenuItem>(main, item).MenuItems)
+            {
+                if (entry.Tag.Equals(tag))
+                {
+                    entry.PerformClick();
+                    Application.DoEvents();
+                    return;
+                }
+            }
+            throw new Exception("No entry for " + tag + " in " + item + ".");
         }
 
         private static FieldInfo FindField(Type type, string name)
