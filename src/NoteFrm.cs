@@ -990,7 +990,7 @@ namespace VeldeRex
 			// DateTime.MaxValue. Otherwise the picker keeps today's date.
 			if(temp.getExecutionDateTime() > DateTime.MinValue && temp.getExecutionDateTime() < DateTime.MaxValue)
 			{
-				dtpExecutionDate.Text = temp.getExecutionDateTime().ToString();
+				dtpExecutionDate.Value = temp.getExecutionDateTime();
 			}
 			// Setting index 0 raises cmbNoteType_SelectedIndexChanged, which sets the date and
 			// assignment visibility for the first type.
