@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Data.Odbc;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -87,6 +88,51 @@ namespace VeldeRex.Tests
                 if (!moreColumns.Contains(defaults[i])) moreColumns = moreColumns.Concat(new[] { defaults[i], defaults[i + 1] }).ToArray();
             }
             return Insert(Main, "Cust", new object[] { "CustID", custID, "Name", name }.Concat(moreColumns).ToArray());
+        }
+
+        /// <summary>
+        /// A unique text with no digits, for names that a search matches by version number.
+        /// </summary>
+        public static string Letters()
+        {
+            return new string(Unique("").Select(c => char.IsDigit(c) ? (char)('g' + (c - '0')) : c).ToArray());
+        }
+
+        /// <summary>
+        /// Runs SQL on the knowledge base; an INSERT returns the new row's ID.
+        /// </summary>
+        public static int Kb(string sql, params object[] values)
+        {
+            using (OdbcConnection connection = new OdbcConnection(Globals.KB_connectionString))
+            {
+                connection.Open();
+                OdbcCommand command = new OdbcCommand(sql, connection);
+                foreach (object value in values) command.Parameters.AddWithValue("?", value ?? DBNull.Value);
+                command.ExecuteNonQuery();
+                return Convert.ToInt32(new OdbcCommand("SELECT LAST_INSERT_ID()", connection).ExecuteScalar());
+            }
+        }
+
+        /// <summary>
+        /// The mail the SMTP server received for this address, waiting for it a while; null when
+        /// none came.
+        /// </summary>
+        public static string MailTo(string address, int seconds = 15)
+        {
+            string folder = Path.Combine(Root, "data", "mail", "new");
+            for (int i = 0; i < seconds * 5; i++)
+            {
+                if (Directory.Exists(folder))
+                {
+                    foreach (string file in Directory.GetFiles(folder))
+                    {
+                        string mail = File.ReadAllText(file);
+                        if (mail.Contains("To: " + address)) return mail;
+                    }
+                }
+                System.Threading.Thread.Sleep(200);
+            }
+            return null;
         }
 
         /// <summary>

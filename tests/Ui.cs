@@ -21,6 +21,7 @@ namespace VeldeRex.Tests
         private static readonly Queue<Action<Form>> Answers = new Queue<Action<Form>>();
         private static readonly HashSet<Form> Answered = new HashSet<Form>();
         public static readonly List<string> Messages = new List<string>();
+        private static Exception _answerFailure;
 
         /// <summary>
         /// Runs the body on a new STA thread with the program's working directory, so the
@@ -41,6 +42,7 @@ namespace VeldeRex.Tests
                 try
                 {
                     body();
+                    if (_answerFailure != null) throw _answerFailure;
                 }
                 catch (Exception e)
                 {
@@ -52,6 +54,7 @@ namespace VeldeRex.Tests
                     foreach (Form form in new List<Form>(OpenForms())) form.Dispose();
                     Answers.Clear();
                     Answered.Clear();
+                    _answerFailure = null;
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
@@ -93,8 +96,21 @@ namespace VeldeRex.Tests
                 FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 if (text != null) Messages.Add((string)text.GetValue(form));
                 if (form is ThreadExceptionDialog) throw new Exception("Unhandled exception: " + DescribeControls(form));
-                if (Answers.Count > 0) Answers.Dequeue()(form);
-                else form.DialogResult = DialogResult.Cancel;
+                Action<Form> answer = Answers.Count > 0 ? Answers.Dequeue() : (f => f.DialogResult = DialogResult.Cancel);
+                // The answer runs from the dialog's message loop, not inside this tick, so that the
+                // timer goes on answering the dialogs that the answer itself opens.
+                form.BeginInvoke((Action)(() =>
+                {
+                    try
+                    {
+                        answer(form);
+                    }
+                    catch (Exception e)
+                    {
+                        if (_answerFailure == null) _answerFailure = e;
+                        form.DialogResult = DialogResult.Cancel;
+                    }
+                }));
             }
         }
 
