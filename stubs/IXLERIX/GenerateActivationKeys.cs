@@ -94,7 +94,7 @@ namespace IXLERIX
             Process generator = new Process();
             generator.StartInfo.FileName = "alg/AutoLicGenerator.exe";
             generator.StartInfo.Arguments = " " + OrderFile + " -xml yes -ky keys.xml";
-            generator.StartInfo.UseShellExecute = false;
+            generator.StartInfo.UseShellExecute = true;
             generator.StartInfo.CreateNoWindow = true;
             generator.Start();
             generator.WaitForExit(50000);
