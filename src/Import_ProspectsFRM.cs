@@ -337,7 +337,8 @@ namespace VeldeRex
             var tokens = new List<string>();
             var TempString = row;
             var searchLoc = 0;
-            // Tokens are added only while a comma is still left in the rest of the row.
+            // Tokens are added while a comma is still left in the rest of the row; what follows
+            // the last comma is the last token.
             while (row.IndexOf(",") != -1)
             {
                 // A quoted field is taken only when the quote comes before the next comma. The
@@ -361,6 +362,7 @@ namespace VeldeRex
                 row = row.Substring(searchLoc + 1);
             }
 
+            tokens.Add(row);
             return tokens;
         }
 
@@ -503,7 +505,7 @@ namespace VeldeRex
                     dgPreview.Columns[i].HeaderText = dgPreview[i, 0].Value.ToString();
                 }
 
-                dgPreview.Rows.RemoveAt(0);
+                ((DataView)dgPreview.DataSource).Delete(0);
             }
             else
             {
