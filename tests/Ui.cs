@@ -159,7 +159,7 @@ namespace VeldeRex.Tests
         {
             foreach (MenuItem entry in Get<MenuItem>(main, item).MenuItems)
             {
-                if (entry.Tag.Equals(tag))
+                if (entry.Tag.Equals(tag) || entry.Text.Equals(tag))
                 {
                     entry.PerformClick();
                     Application.DoEvents();
