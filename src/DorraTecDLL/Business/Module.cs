@@ -6,18 +6,18 @@ namespace DorraTecDLL.Business
     public class Module
     {
         private int _id;
-        private string _description;
         private string _lpModuleCode;
 
+        /// <summary>
+        /// The description is given by the callers' form of the constructor; nothing reads it.
+        /// </summary>
         public Module(int id, string description, string lpModuleCode)
         {
             _id = id;
-            _description = description;
             _lpModuleCode = lpModuleCode;
         }
 
         public int getID() { return _id; }
-        public string getDescription() { return _description; }
         public string getLPModuleCode() { return _lpModuleCode; }
     }
 }

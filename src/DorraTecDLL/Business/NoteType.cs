@@ -6,18 +6,15 @@ namespace DorraTecDLL.Business
     public class NoteType
     {
         private int _id;
-        private string _name;
         private bool _laterExecution;
 
-        public NoteType(int id, string name, bool laterExecution)
+        public NoteType(int id, bool laterExecution)
         {
             _id = id;
-            _name = name;
             _laterExecution = laterExecution;
         }
 
         public int GetID() { return _id; }
-        public string GetName() { return _name; }
         public bool GetLaterExecution() { return _laterExecution; }
     }
 }

@@ -15,11 +15,11 @@ namespace DorraTecDLL.Data
             try
             {
                 NoteTypes noteTypes = new NoteTypes();
-                using (SqlDataReader reader = CreateCommand(conn, "SELECT ID, Name, LaterExecution FROM usrNoteTypes ORDER BY Name").ExecuteReader())
+                using (SqlDataReader reader = CreateCommand(conn, "SELECT ID, LaterExecution FROM usrNoteTypes ORDER BY Name").ExecuteReader())
                 {
                     while (reader.Read())
                     {
-                        noteTypes.add(new NoteType(reader.GetInt32(0), GetText(reader, 1), !reader.IsDBNull(2) && reader.GetBoolean(2)));
+                        noteTypes.add(new NoteType(reader.GetInt32(0), !reader.IsDBNull(1) && reader.GetBoolean(1)));
                     }
                 }
                 return noteTypes;
