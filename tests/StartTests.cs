@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -37,6 +38,22 @@ namespace VeldeRex.Tests
             });
             Assert.Contains("The screen name or password is wrong.", Ui.Messages);
             Assert.Equal(id, shownFor);
+        }
+
+        [Fact]
+        public void TheEntriesThatNeedACurrentCustomerSaySoWhenThereIsNone()
+        {
+            Ui.Run(() =>
+            {
+                frmMain main = Ui.MainWindow();
+                foreach (string item in new[] { "menuItem4", "menuItem5", "menuItem6", "menuItem7" })
+                {
+                    Ui.Answer(DialogResult.OK);
+                    Ui.Menu(main, item);
+                }
+                Assert.Empty(main.MdiChildren);
+            });
+            Assert.Equal(4, Ui.Messages.Count(m => m.StartsWith("Select a customer first")));
         }
     }
 }
