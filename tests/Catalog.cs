@@ -1,4 +1,7 @@
 using System;
+using System.Windows.Forms;
+using DorraTecDLL.Business;
+using DorraTecDLL.Data;
 
 namespace VeldeRex.Tests
 {
@@ -22,6 +25,20 @@ namespace VeldeRex.Tests
             InCustID = Data.Customer(CustID, "Customer " + Code, "Email", email, "Area", "Area" + Code, "Cntry", "Country" + Code);
             ProductID = Data.Insert(Data.Main, "usrCustomerProducts", "ExID", InCustID, "ProductID", ItemID, "ExpiryDate", new DateTime(2026, 3, 7), "SerialNumber", "SER" + Code);
             ProductModuleA = Data.Insert(Data.Main, "usrCustomerProductModules", "CustomerProductID", ProductID, "ModuleItemID", ModuleItemA, "IsDemo", false, "ActivationKey", "OLD-KEY", "ExID", InCustID);
+        }
+
+        /// <summary>
+        /// Makes the customer current and opens Customers > Products, its product's modules shown.
+        /// </summary>
+        public CustomerProducts OpenProducts(frmMain main)
+        {
+            main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(CustID), main.sqlConnMain));
+            Ui.Menu(main, "menuItem4");
+            CustomerProducts products = Ui.Child<CustomerProducts>(main);
+            // Under Mono a product's modules show once its row is clicked, which clears and
+            // renews the selection.
+            Ui.Get<DataGridView>(products, "dgvCustProducts").ClearSelection();
+            return products;
         }
     }
 }

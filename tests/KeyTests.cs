@@ -18,16 +18,6 @@ namespace VeldeRex.Tests
             return catalog;
         }
 
-        private static CustomerProducts OpenProducts(frmMain main, Catalog catalog)
-        {
-            main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(catalog.CustID), main.sqlConnMain));
-            Ui.Menu(main, "menuItem4");
-            CustomerProducts products = Ui.Child<CustomerProducts>(main);
-            // Under Mono a product's modules show once its row is clicked.
-            Ui.Get<DataGridView>(products, "dgvCustProducts").ClearSelection();
-            return products;
-        }
-
         [Fact]
         public void CreateKeysFillsEachTickedModuleAndAnEmptySerialAndSaveStoresThem()
         {
@@ -37,7 +27,7 @@ namespace VeldeRex.Tests
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
-                CustomerProducts products = OpenProducts(main, catalog);
+                CustomerProducts products = catalog.OpenProducts(main);
                 DataGridView modules = Ui.Get<DataGridView>(products, "dgModules");
                 modules["CreateKey", 0].Value = true;
                 modules["CreateKey", 1].Value = true;
@@ -50,7 +40,7 @@ namespace VeldeRex.Tests
                 Ui.Call(products, "btnSave_Click");
                 products.Close();
 
-                products = OpenProducts(main, catalog);
+                products = catalog.OpenProducts(main);
                 modules = Ui.Get<DataGridView>(products, "dgModules");
                 Assert.Equal(keys, new[] { (string)modules["dgActivationKey", 0].Value, (string)modules["dgActivationKey", 1].Value });
                 Assert.Equal(serial, Ui.Get<DataGridView>(products, "dgvCustProducts")["dgSerialNumber", 0].Value);
@@ -67,7 +57,7 @@ namespace VeldeRex.Tests
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
-                CustomerProducts products = OpenProducts(main, catalog);
+                CustomerProducts products = catalog.OpenProducts(main);
                 DataGridView modules = Ui.Get<DataGridView>(products, "dgModules");
                 modules["CreateKey", 1].Value = true;
                 modules["dgDemo", 1].Value = "True";

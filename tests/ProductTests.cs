@@ -9,13 +9,6 @@ namespace VeldeRex.Tests
 {
     public class ProductTests
     {
-        private static CustomerProducts OpenProducts(frmMain main, Catalog catalog)
-        {
-            main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(catalog.CustID), main.sqlConnMain));
-            Ui.Menu(main, "menuItem4");
-            return Ui.Child<CustomerProducts>(main);
-        }
-
         [Fact]
         public void CustomerProductsShowsTheModulesAndSavesEditedAndNewRows()
         {
@@ -23,13 +16,10 @@ namespace VeldeRex.Tests
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
-                CustomerProducts products = OpenProducts(main, catalog);
+                CustomerProducts products = catalog.OpenProducts(main);
                 DataGridView productGrid = Ui.Get<DataGridView>(products, "dgvCustProducts");
                 DataGridView moduleGrid = Ui.Get<DataGridView>(products, "dgModules");
                 Assert.Equal("SER" + catalog.Code, productGrid["dgSerialNumber", 0].Value);
-                // Under Mono the grid shows a product's modules once its row is clicked, which
-                // clears and renews the selection.
-                productGrid.ClearSelection();
                 Assert.Equal("OLD-KEY", moduleGrid["dgActivationKey", 0].Value);
 
                 productGrid["dgExpiryDate", 0].Value = "05/06/2027";
@@ -61,7 +51,7 @@ namespace VeldeRex.Tests
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
-                CustomerProducts products = OpenProducts(main, catalog);
+                CustomerProducts products = catalog.OpenProducts(main);
                 Action<string> logIn = password => Ui.Answer(form => { ((LogIn)form).txtScreenName.Text = manager; ((LogIn)form).txtPassword.Text = password; form.DialogResult = DialogResult.OK; });
                 Ui.Answer(DialogResult.OK);
                 logIn("wrong");
