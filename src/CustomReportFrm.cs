@@ -867,7 +867,7 @@ namespace VeldeRex
             txtContact.Text = "";
             txtPhone.Text = "";
             txtExt.Text = "";
-            this.chkIsComplete.Checked = false;
+            this.chkIsComplete.Checked = true;
             this.chkCallBack.Checked = false;
 
         }

@@ -181,13 +181,13 @@ namespace VeldeRex
                     }
 
                     this.ImportToTempTable();                    
+                    this.CheckForPossibleDuplicates();
                     this.btnPrevious.Enabled = true;
                     this.tabControl.SelectedIndex = this._currentTabIndex + 1;
                     break;
                 // There is no case 3 because the transferring tab (index 3) is stepped over by the
                 // Next press from field mapping; ImportToTempTable advances the index once more.
                 case 4:
-                    this.CheckForPossibleDuplicates();
                     this.btnPrevious.Enabled = true;
                     this.tabControl.SelectedIndex = this._currentTabIndex + 1;
                     break;

@@ -969,14 +969,14 @@ namespace VeldeRex
 
 			string name = ""; //CUSTOMER'S NAME
 			// An ExID starting with "P" is a prospect, and its ID is the rest of the string
-			// ("P123" gives "123"). Any other ExID is looked up as a customer.
+			// ("P123" gives "123"). Any other ExID is a customer's InCustID.
 			if(temp.getExID().StartsWith("P"))
 			{
 				name = (new ProspectDM()).LoadProspectByID(new Prospect(temp.getExID().Substring(1)),new SqlConnection(Globals.CRM_connectionString)).getName();
 			}
 			else
 			{
-				name = (new CustomerDM()).LoadCustomer(new Customer(temp.getExID()),new SqlConnection(Globals.connectionString)).getName();
+				name = (new CustomerDM()).LoadCustomer(new Customer(int.Parse(temp.getExID())),new SqlConnection(Globals.connectionString)).getName();
 			}
 
 			this.txtCustomer.Text = name;

@@ -61,7 +61,7 @@ namespace VeldeRex.Tests
                 Ui.Get<CheckBox>(wizard, "chkAddFieldMapSaving").Checked = true;
                 Ui.Get<CheckBox>(wizard, "chkAssignIDs").Checked = true;
                 Ui.Call(wizard, "btnNext_Click");
-                Ui.Call(wizard, "btnNext_Click");
+                Assert.Equal(4, Ui.Get<TabControl>(wizard, "tabControl").SelectedIndex);
                 DataTable duplicates = (DataTable)Ui.Get<DataGridView>(wizard, "dataGridView1").DataSource;
                 Assert.Equal(new[] { "Dup" + u + ", Inc", "Zeta" + u }, duplicates.Rows.Cast<DataRow>().Select(r => (string)r["Name"]).OrderBy(n => n).ToArray());
                 Ui.Answer(DialogResult.OK);

@@ -73,11 +73,12 @@ namespace VeldeRex.Tests
         }
 
         [Fact]
-        public void AProspectsNoteShowsTheProspectsName()
+        public void AReviewedNoteShowsItsProspectsOrCustomersName()
         {
             Catalog catalog = new Catalog();
             int prospect = Data.Insert(Data.Crm, "Prospect", "Name", "Prospect " + catalog.Code);
             int noteID = Data.Insert(Data.Crm, "usrCustomerNotes", "ExID", "P" + prospect, "NoteSubject", "Demo", "Note", "Wants a demo", "NoteStatus", 0, "NotePriority", 0);
+            int customerNoteID = Data.Insert(Data.Crm, "usrCustomerNotes", "ExID", catalog.InCustID.ToString(), "NoteSubject", "Call", "Note", "Called", "NoteStatus", 0, "NotePriority", 0);
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
@@ -86,6 +87,8 @@ namespace VeldeRex.Tests
                 review.SetNoteID(noteID);
                 Assert.Equal("Prospect " + catalog.Code, Ui.Get<TextBox>(review, "txtCustomer").Text);
                 Assert.Equal("Wants a demo", Ui.Get<TextBox>(review, "txtHistory").Text);
+                review.SetNoteID(customerNoteID);
+                Assert.Equal("Customer " + catalog.Code, Ui.Get<TextBox>(review, "txtCustomer").Text);
             });
         }
 

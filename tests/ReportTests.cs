@@ -192,7 +192,8 @@ namespace VeldeRex.Tests
                 GetMoreCustomers(report, Province);
                 ListBox list = Ui.Get<ListBox>(report, "lstMyCustomers");
                 Panel fields = Ui.Get<Panel>(report, "pnlReportFields");
-                foreach (string custID in new[] { "Ans" + _u, "Skp" + _u, "Cbk" + _u })
+                // The box "complete" is ticked and disabled: it must still be ticked after earlier Submits.
+                foreach (string custID in new[] { "Skp" + _u, "Cbk" + _u, "Ans" + _u })
                 {
                     list.SelectedIndex = list.Items.IndexOf(custID);
                     Ui.Call(report, "lstMyCustomers_DoubleClick");
@@ -200,7 +201,6 @@ namespace VeldeRex.Tests
                     {
                         ((RadioButton)fields.Controls["pnlQ1" + _u].Controls.Cast<Control>().First(c => c.Text == "No")).Checked = true;
                         fields.Controls["pnlQ2" + _u].Controls["txtQ2" + _u].Text = "Wants training";
-                        Ui.Get<CheckBox>(report, "chkIsComplete").Checked = true;
                     }
                     Ui.Get<CheckBox>(report, "chkSkipCustomer").Checked = custID.StartsWith("Skp");
                     Ui.Get<CheckBox>(report, "chkCallBack").Checked = custID.StartsWith("Cbk");

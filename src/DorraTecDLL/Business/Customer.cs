@@ -38,6 +38,14 @@ namespace DorraTecDLL.Business
             _customerID = custID;
         }
 
+        /// <summary>
+        /// Takes the customer's InCustID, as a customer note's ExID holds it.
+        /// </summary>
+        public Customer(int inCustID) : this()
+        {
+            _inCustomerID = inCustID;
+        }
+
         public int getInCustomerID() { return _inCustomerID; }
         public void setInCustomerID(int inCustomerID) { _inCustomerID = inCustomerID; }
         public string getCustomerID() { return _customerID; }

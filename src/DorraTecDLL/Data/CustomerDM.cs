@@ -8,16 +8,16 @@ namespace DorraTecDLL.Data
     public class CustomerDM : DataManager
     {
         /// <summary>
-        /// Fills the customer whose CustID the object holds, with its products; a code that
-        /// matches no customer leaves the object as it was.
+        /// Fills the customer whose InCustID the object holds, or else (-1) whose CustID, with its
+        /// products; a customer that is not stored leaves the object as it was.
         /// </summary>
         public Customer LoadCustomer(Customer customer, SqlConnection conn)
         {
             bool opened = OpenConnection(conn);
             try
             {
-                SqlCommand command = CreateCommand(conn, "SELECT InCustID, CustID, Name, Contact, Email, Tel1, usrCheckedOutBy FROM Cust WHERE CustID = @CustID",
-                    "@CustID", customer.getCustomerID());
+                SqlCommand command = CreateCommand(conn, "SELECT InCustID, CustID, Name, Contact, Email, Tel1, usrCheckedOutBy FROM Cust WHERE InCustID = @InCustID OR (@InCustID = -1 AND CustID = @CustID)",
+                    "@InCustID", customer.getInCustomerID(), "@CustID", customer.getCustomerID());
                 using (SqlDataReader reader = command.ExecuteReader())
                 {
                     if (!reader.Read()) return customer;
