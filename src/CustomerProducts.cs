@@ -21,6 +21,7 @@ namespace VeldeRex
         public CustomerProducts()
         {
             InitializeComponent();
+            GridEditing.Attach(dgvCustProducts, dgModules);
             _activeCustomer = null;
         }
 
@@ -31,6 +32,7 @@ namespace VeldeRex
         public CustomerProducts(System.Windows.Forms.Form mdiParent)
         {
             InitializeComponent();
+            GridEditing.Attach(dgvCustProducts, dgModules);
             this.MdiParent = mdiParent;
             _activeCustomer = null;
         }
@@ -103,6 +105,8 @@ namespace VeldeRex
                 DVCustProducts.Table.Rows.Add(newRow);
             }
             dgvCustProducts.DataSource = DVCustProducts;            
+            // Mono's grid raises SelectionChanged while it binds, before the first row is current.
+            dgvCustProducts_SelectionChanged(dgvCustProducts, EventArgs.Empty);
         }
 
         /// <summary>
@@ -155,7 +159,8 @@ namespace VeldeRex
                 DataView DVCustProdMods = new DataView();
                 DVCustProdMods.Table = new DataTable("Modules");
                 DVCustProdMods.Table.Columns.Add("Description");
-                DVCustProdMods.Table.Columns.Add("Demo");
+                // Typed, so that the check box column shows it ticked on Mono as on .NET.
+                DVCustProdMods.Table.Columns.Add("Demo", typeof(bool)).DefaultValue = false;
                 // The column name contains a space, matching the DataPropertyName of the
                 // activation key grid column; renaming one side breaks the binding.
                 DVCustProdMods.Table.Columns.Add("Activation Key");
@@ -310,8 +315,9 @@ namespace VeldeRex
             custProduct.setSerialNumber(dgvCustProducts["dgSerialNumber", dgvCustProducts.CurrentRow.Index].Value.ToString());
             foreach (DataGridViewRow row in dgModules.Rows)
             {
-                // The grid's blank new-entry row has no module selected and is skipped.
-                if (row.Cells["dgModule"].Value != null)
+                // The grid's blank new-entry row, and a blank row stored for it, have no module
+                // selected and are skipped.
+                if (row.Cells["dgModule"].Value != null && row.Cells["dgModule"].Value != DBNull.Value)
                 {
                     CustomerItemModule newModule = new CustomerItemModule();
                     newModule.setCustomerProductID(custProduct.getID());

@@ -428,6 +428,7 @@ namespace VeldeRex
         public ItemDetailsFrm()
         {
             InitializeComponent();
+            GridEditing.Attach(dgAvailableModules, dgProductDownload);
             _activeItem = null;
         }
 
@@ -437,6 +438,7 @@ namespace VeldeRex
         public ItemDetailsFrm(Form mdiParent)
         {
             InitializeComponent();
+            GridEditing.Attach(dgAvailableModules, dgProductDownload);
             MdiParent = mdiParent;
             _activeItem = null;
         }
@@ -509,7 +511,7 @@ namespace VeldeRex
 
             DataView productDownloadView = new DataView();
             productDownloadView.Table = new DataTable("ProductDownloads");
-            productDownloadView.Table.Columns.Add("Current Product");
+            productDownloadView.Table.Columns.Add("Current Product", typeof(bool)).DefaultValue = false;
             productDownloadView.Table.Columns.Add("File Description");
             productDownloadView.Table.Columns.Add("File Name");
             productDownloadView.Table.Columns.Add("Product Version");
@@ -523,9 +525,9 @@ namespace VeldeRex
             foreach (ProductDownload productDownload in _activeItem.getProductDownloads())
             {
                 DataRow dtRow = productDownloadView.Table.NewRow();
-                // The table column is untyped, so this holds text. The check box column uses the
-                // strings "true" and "false" as TrueValue and FalseValue, which lets bool.Parse
-                // read the value back on save.
+                // The table column is typed, so that the check box column shows it ticked on Mono
+                // as on .NET; the value's text, "True" or "False", lets bool.Parse read it back on
+                // save. A new row starts at false.
                 dtRow["Current Product"] = productDownload.GetIsCurrentProduct();
                 dtRow["File Description"] = productDownload.getFileDescription();
                 dtRow["File Name"] = productDownload.getFileName();
@@ -578,8 +580,9 @@ namespace VeldeRex
 
             foreach (DataGridViewRow dgrTemp in dgAvailableModules.Rows)
             {
-                // Skips the grid's empty new-row placeholder, whose combo cell is still null.
-                if (dgrTemp.Cells["dgViewModule"].Value != null)
+                // Skips the grid's empty new-row placeholder, whose combo cell is still null, and a
+                // blank row stored for it.
+                if (dgrTemp.Cells["dgViewModule"].Value != null && dgrTemp.Cells["dgViewModule"].Value != DBNull.Value)
                 {
                     ItemModuleLink mdlLink = new ItemModuleLink();
                     // Rows loaded from the item carry their link ID. A blank ID means the user
@@ -620,8 +623,8 @@ namespace VeldeRex
             foreach (DataGridViewRow dgrTemp in dgProductDownload.Rows)
             {
                 // File name is the field that decides whether a row is saved at all. The new-row
-                // placeholder has null here and is skipped.
-                if (dgrTemp.Cells["dgFileName"].Value != null)
+                // placeholder has null here, a blank row stored for it DBNull, and both are skipped.
+                if (dgrTemp.Cells["dgFileName"].Value != null && dgrTemp.Cells["dgFileName"].Value != DBNull.Value)
                 {
                     ProductDownload prdDownload = new ProductDownload();
                     if (dgrTemp.Cells["dgDownloadID"].Value.ToString() != "")

@@ -164,8 +164,9 @@ namespace VeldeRex
 		{
 			if (!HasCurrentCustomer()) return;
 			CustomerProducts customerProducts = new CustomerProducts(this);
-			customerProducts.setActiveCustomer(new CustomerDM().LoadCustomer(_currentCustomer, sqlConnMain));
+			// Shown first: Mono's grid binds its rows when its window is made.
 			customerProducts.Show();
+			customerProducts.setActiveCustomer(new CustomerDM().LoadCustomer(_currentCustomer, sqlConnMain));
 		}
 
 		private void menuItem5_Click(object sender, System.EventArgs e)
