@@ -34,11 +34,7 @@ namespace VeldeRex.Tests
         {
             main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(CustID), main.sqlConnMain));
             Ui.Menu(main, "menuItem4");
-            CustomerProducts products = Ui.Child<CustomerProducts>(main);
-            // Under Mono a product's modules show once its row is clicked, which clears and
-            // renews the selection.
-            Ui.Get<DataGridView>(products, "dgvCustProducts").ClearSelection();
-            return products;
+            return Ui.Child<CustomerProducts>(main);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using DorraTecDLL.Business;
 using DorraTecDLL.Data;
@@ -10,36 +11,48 @@ namespace VeldeRex.Tests
     public class ProductTests
     {
         [Fact]
-        public void CustomerProductsShowsTheModulesAndSavesEditedAndNewRows()
+        public void CustomerProductsShowsTheModulesAndSavesEditedAndNewRowsAsTheUserEntersThem()
         {
             Catalog catalog = new Catalog();
+            object demoShown = null, newProductShown = null;
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
                 CustomerProducts products = catalog.OpenProducts(main);
                 DataGridView productGrid = Ui.Get<DataGridView>(products, "dgvCustProducts");
                 DataGridView moduleGrid = Ui.Get<DataGridView>(products, "dgModules");
-                Assert.Equal("SER" + catalog.Code, productGrid["dgSerialNumber", 0].Value);
+                Assert.Equal("Payroll " + catalog.Code, productGrid["dgViewItems", 0].FormattedValue);
+                Assert.Equal("Module A " + catalog.Code, moduleGrid["dgModule", 0].FormattedValue);
                 Assert.Equal("OLD-KEY", moduleGrid["dgActivationKey", 0].Value);
 
-                productGrid["dgExpiryDate", 0].Value = "05/06/2027";
-                productGrid["dgSerialNumber", 0].Value = "SER-EDITED";
-                moduleGrid["dgActivationKey", 0].Value = "KEY-EDITED";
-                ((DataView)moduleGrid.DataSource).Table.Rows.Add(catalog.ModuleItemB.ToString(), "False", "KEY-NEW", "", "");
+                Ui.Enter(productGrid, "dgExpiryDate", 0, "05/06/2027");
+                Ui.Enter(productGrid, "dgSerialNumber", 0, "SER-EDITED");
+                Ui.Enter(moduleGrid, "dgActivationKey", 0, "KEY-EDITED");
+                Ui.Click(moduleGrid, "dgDemo", 0);
+                Ui.Enter(moduleGrid, "dgModule", 1, "Module B " + catalog.Code);
                 Ui.Call(products, "btnSave_Click");
 
-                ((DataView)productGrid.DataSource).Table.Rows.Add(0, "", catalog.ItemID.ToString(), "01/02/2028", "SER-NEW", "");
-                productGrid.CurrentCell = productGrid["dgSerialNumber", 1];
+                Ui.Enter(productGrid, "dgViewItems", 1, "Payroll " + catalog.Code);
+                Ui.Enter(productGrid, "dgExpiryDate", 1, "01/02/2028");
+                Ui.Enter(productGrid, "dgSerialNumber", 1, "SER-NEW");
                 Ui.Call(products, "btnSave_Click");
+                products.Close();
+
+                products = catalog.OpenProducts(main);
+                demoShown = Ui.Get<DataGridView>(products, "dgModules")["dgDemo", 0].Value;
+                newProductShown = Ui.Get<DataGridView>(products, "dgvCustProducts")["dgViewItems", 1].FormattedValue;
             });
-            DataTable stored = Data.Rows(Data.Main, "SELECT ID, ExpiryDate, SerialNumber FROM usrCustomerProducts WHERE ExID = @c ORDER BY ID", "@c", catalog.InCustID);
+            DataTable stored = Data.Rows(Data.Main, "SELECT ID, ProductID, ExpiryDate, SerialNumber FROM usrCustomerProducts WHERE ExID = @c ORDER BY ID", "@c", catalog.InCustID);
+            Assert.Equal(2, stored.Rows.Count);
             Assert.Equal(new DateTime(2027, 5, 6), stored.Rows[0]["ExpiryDate"]);
             Assert.Equal("SER-EDITED", stored.Rows[0]["SerialNumber"]);
-            Assert.Equal("KEY-EDITED", Data.Scalar(Data.Main, "SELECT ActivationKey FROM usrCustomerProductModules WHERE ID = @id", "@id", catalog.ProductModuleA));
-            Assert.Equal("KEY-NEW", Data.Scalar(Data.Main, "SELECT ActivationKey FROM usrCustomerProductModules WHERE CustomerProductID = @p AND ModuleItemID = @m",
-                "@p", catalog.ProductID, "@m", catalog.ModuleItemB));
-            Assert.Equal("SER-NEW", stored.Rows[1]["SerialNumber"]);
-            Assert.Equal(new DateTime(2028, 1, 2), stored.Rows[1]["ExpiryDate"]);
+            DataTable modules = Data.Rows(Data.Main, "SELECT ModuleItemID, IsDemo, ActivationKey FROM usrCustomerProductModules WHERE CustomerProductID = @p ORDER BY ID", "@p", catalog.ProductID);
+            Assert.Equal(new object[] { catalog.ModuleItemA, true, "KEY-EDITED" }, modules.Rows[0].ItemArray);
+            Assert.Equal(new object[] { catalog.ModuleItemB, false }, modules.Rows[1].ItemArray.Take(2).ToArray());
+            Assert.Equal(2, modules.Rows.Count);
+            Assert.Equal(new object[] { catalog.ItemID, new DateTime(2028, 1, 2), "SER-NEW" }, stored.Rows[1].ItemArray.Skip(1).ToArray());
+            Assert.Equal(true, demoShown);
+            Assert.Equal("Payroll " + catalog.Code, newProductShown);
         }
 
         [Fact]
@@ -74,11 +87,12 @@ namespace VeldeRex.Tests
         }
 
         [Fact]
-        public void ItemDetailsShowsTheItemAndSavesEditedAndAddedRows()
+        public void ItemDetailsShowsTheItemAndSavesEditedAndAddedRowsAsTheUserEntersThem()
         {
             Catalog catalog = new Catalog();
             int link = Data.Insert(Data.Main, "usrItemModuleLinks", "ItemID", catalog.ItemID, "ModuleItemID", catalog.ModuleItemA, "Price", 10.0, "RenewalPrice", 2.0);
             int download = Data.Insert(Data.Main, "usrProductDownloads", "ExID", catalog.ItemID, "IsCurrentProduct", false, "FileName", "old.exe", "ProductVersion", 1.0, "ProductYear", 2025, "DownloadOrder", 1);
+            string[] shown = null;
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
@@ -87,21 +101,35 @@ namespace VeldeRex.Tests
                 Assert.Equal("IT" + catalog.Code, Ui.Get<TextBox>(details, "txtItem").Text);
                 DataGridView links = Ui.Get<DataGridView>(details, "dgAvailableModules");
                 Assert.Equal("10", links["dgPrice", 0].Value);
-                links["dgPrice", 0].Value = "12.5";
-                ((DataView)links.DataSource).Table.Rows.Add("", catalog.ModuleItemB.ToString(), "3", "1");
+                Ui.Enter(links, "dgPrice", 0, "12.5");
+                Ui.Enter(links, "dgViewModule", 1, "Module B " + catalog.Code);
+                Ui.Enter(links, "dgPrice", 1, "3");
+                Ui.Get<TabControl>(details, "tabControl1").SelectedIndex = 1;
                 DataGridView downloads = Ui.Get<DataGridView>(details, "dgProductDownload");
                 Assert.Equal("old.exe", downloads["dgFileName", 0].Value);
-                downloads["dgProductYear", 0].Value = "2027";
-                ((DataView)downloads.DataSource).Table.Rows.Add("true", "Setup", "setup.exe", "2.5", "2026", "2", catalog.ModuleItemA.ToString(), null, null, "");
+                Ui.Enter(downloads, "dgProductYear", 0, "2027");
+                Ui.Click(downloads, "dgCurrentProduct", 1);
+                string[] typed = { "Setup", "setup.exe", "2.5", "2026", "2", "Module A " + catalog.Code };
+                string[] columns = { "dgFileDescription", "dgFileName", "dgProductVersion", "dgProductYear", "dgDownloadOrder", "dgCountryCondition" };
+                for (int i = 0; i < typed.Length; i++) Ui.Enter(downloads, columns[i], 1, typed[i]);
                 Ui.Call(details, "btnSave_Click");
+                details.Close();
+
+                Ui.MenuEntry(main, "menuItem10", catalog.ItemID);
+                details = Ui.Child<ItemDetailsFrm>(main);
+                downloads = Ui.Get<DataGridView>(details, "dgProductDownload");
+                shown = new[] { Ui.Get<DataGridView>(details, "dgAvailableModules")["dgViewModule", 1].FormattedValue, downloads["dgCountryCondition", 1].FormattedValue, downloads["dgCurrentProduct", 1].Value }
+                    .Select(v => v.ToString()).ToArray();
             });
             Assert.Equal(12.5, Data.Scalar(Data.Main, "SELECT Price FROM usrItemModuleLinks WHERE ID = @id", "@id", link));
             Assert.Equal(3.0, Data.Scalar(Data.Main, "SELECT Price FROM usrItemModuleLinks WHERE ItemID = @i AND ModuleItemID = @m", "@i", catalog.ItemID, "@m", catalog.ModuleItemB));
             DataTable stored = Data.Rows(Data.Main, "SELECT * FROM usrProductDownloads WHERE ExID = @i ORDER BY ID", "@i", catalog.ItemID);
+            Assert.Equal(2, stored.Rows.Count);
             Assert.Equal(2027, stored.Rows[0]["ProductYear"]);
             Assert.Equal("setup.exe", stored.Rows[1]["FileName"]);
             Assert.Equal(catalog.ModuleItemA, stored.Rows[1]["CountryCondition"]);
             Assert.Equal(true, stored.Rows[1]["IsCurrentProduct"]);
+            Assert.Equal(new[] { "Module B " + catalog.Code, "Module A " + catalog.Code, "True" }, shown);
         }
     }
 }

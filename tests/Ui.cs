@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -167,6 +168,33 @@ namespace VeldeRex.Tests
                 }
             }
             throw new Exception("No entry for " + tag + " in " + item + ".");
+        }
+
+        /// <summary>
+        /// Clicks a grid's cell with the mouse, as a user does.
+        /// </summary>
+        public static void Click(DataGridView grid, string column, int row)
+        {
+            Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns[column].Index, row, false);
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            Call(grid, "OnMouseDown", click);
+            Call(grid, "OnMouseClick", click);
+            Call(grid, "OnMouseUp", click);
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Clicks a grid's cell and enters a value through its editing control, a combo box's
+        /// entry by its text, then leaves the cell as Tab does.
+        /// </summary>
+        public static void Enter(DataGridView grid, string column, int row, string text)
+        {
+            Click(grid, column, row);
+            grid.BeginEdit(true);
+            ComboBox combo = grid.EditingControl as ComboBox;
+            if (combo != null) combo.SelectedIndex = combo.FindStringExact(text);
+            else grid.EditingControl.Text = text;
+            grid.EndEdit();
         }
 
         private static FieldInfo FindField(Type type, string name)
