@@ -138,4 +138,5 @@ INSERT INTO usrUserType (ID, Code, DisplayOrder, Description) VALUES (4, 'AD', 4
 INSERT INTO usrNoteTypes (Name, LaterExecution) VALUES ('Call', 0);
 INSERT INTO usrNoteTypes (Name, LaterExecution) VALUES ('Email', 0);
 INSERT INTO usrNoteTypes (Name, LaterExecution) VALUES ('Task', 1);
+INSERT INTO App_Security_Groups (Name) VALUES ('Manager');
 INSERT INTO TableIDs (TableName, CurrentID, Digits) VALUES ('Prospect', 0, 5);

@@ -382,6 +382,8 @@ namespace VeldeRex
             remCustomer.Save(((frmMain)MdiParent).sqlConnMain);
             DorraTecDLL.Business.Customer[] myNewArray = customers;
             int waxIndex = getCustomerIndex(remCustomer);
+            // A customer no longer in the batch has nothing to drop.
+            if (waxIndex == -1) return;
             customers = new DorraTecDLL.Business.Customer[customers.Length - 1];
             for (int i = 0; i < waxIndex; i++)
             {
@@ -817,6 +819,7 @@ namespace VeldeRex
             {
                 searchUser = new SearchUsersFrm(myParent);
             }
+            searchUser.getSearchResultGrid().DoubleClick -= new EventHandler(this.searchUsers_dgSearchResults_DoubleClick);
             searchUser.getSearchResultGrid().DoubleClick += new EventHandler(this.searchUsers_dgSearchResults_DoubleClick);
             searchUser.Show();
 

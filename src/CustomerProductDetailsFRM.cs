@@ -69,10 +69,10 @@ namespace VeldeRex
 				((frmMain)base.MdiParent).sqlConnMain.Open();
 			}
 			// This builds the lookup list for the module combo column, mapping each ID value to
-			// the Descr1 text shown in the cell.
+			// the Descr1 text shown in the cell. The IDs are numbers, as the query's are.
 			DataView dataView = new DataView();
 			dataView.Table = new DataTable("MOdules");
-			dataView.Table.Columns.Add("ID");
+			dataView.Table.Columns.Add("ID", typeof(int));
 			dataView.Table.Columns.Add("Descr1");
 			ModuleItems modulesList = new ModuleItemDM().LoadModuleItems(((frmMain)base.MdiParent).sqlConnMain, "");
 			foreach (ModuleItem current in modulesList)

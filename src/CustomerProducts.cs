@@ -336,7 +336,12 @@ namespace VeldeRex
             if (((frmMain)this.MdiParent).sqlConnMain.State != ConnectionState.Open)
                 ((frmMain)this.MdiParent).sqlConnMain.Open();
             custProduct.Save(((frmMain)this.MdiParent).sqlConnMain);
-
+            // A new product joins the customer's list and its row takes the new ID, and the modules
+            // are read back with theirs, so that a second Save updates them.
+            if (custProdID == -1)
+                _activeCustomer.getCustomerItems().add(custProduct);
+            dgvCustProducts["dgID", dgvCustProducts.CurrentRow.Index].Value = custProduct.getID();
+            dgvCustProducts_SelectionChanged(dgvCustProducts, EventArgs.Empty);
 
         }
 
@@ -352,9 +357,9 @@ namespace VeldeRex
                 if (login.ShowDialog() == DialogResult.OK)
                 {
                     Employee manager = new EmployeeDM().LoadEmployee(login.txtScreenName.Text, login.txtPassword.Text, ((frmMain)this.MdiParent).crmConnMain);
-                    // A null employee means the name and password did not match, and nothing is
-                    // deleted.
-                    if (manager == null)
+                    // A null employee means the name and password did not match; an employee who
+                    // is not a manager may not delete either. Then nothing is deleted.
+                    if (manager == null || !new EmployeeDM().IsManager(manager, ((frmMain)this.MdiParent).crmConnMain))
                     {
                         MessageBox.Show("Manager authentication failed. The product was not deleted.");
                         return;

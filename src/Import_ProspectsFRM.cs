@@ -234,6 +234,7 @@ namespace VeldeRex
                 case 4:
                     this.btnNext.Enabled = true;
                     this.tabControl.SelectedIndex = this._currentTabIndex - 2;
+                    this._currentTabIndex--;
                     break;
                 case 5:
                     this.btnNext.Enabled = true;
@@ -294,8 +295,8 @@ namespace VeldeRex
                     var tokens = DocumentLine(line);
 
                     // The number of tokens in the first line fixes the number of columns. A later
-                    // row with more tokens throws, and the catch closes the file without setting
-                    // the preview.
+                    // row with more tokens throws, and the catch shows the error and closes the
+                    // file without setting the preview.
                     if (firstRow)
                     {
                         for (int i = 0; i < tokens.Count; i++)
@@ -316,8 +317,9 @@ namespace VeldeRex
                 sr.Close();
                 file.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
                 sr.Close();
                 file.Close();
             }
@@ -359,6 +361,8 @@ namespace VeldeRex
                 }
 
                 tokens.Add(TempString);
+                // A quoted field that closes the row is its last token.
+                if (searchLoc >= row.Length) return tokens;
                 row = row.Substring(searchLoc + 1);
             }
 
@@ -614,11 +618,9 @@ namespace VeldeRex
 
                         // Moves the Prospect counter forward by one for every imported row,
                         // whether or not IDs were assigned. For example, with CurrentID 41 and
-                        // Digits 5, CreateProspectID gives "00042"; dropping the first character
-                        // leaves "0042", which stores 42. This only advances correctly while the
-                        // padded ID starts with a zero.
+                        // Digits 5, CreateProspectID gives "00042", which stores 42.
                         cmd.CommandText = "UPDATE TableIDs "
-                            + " SET CurrentID = " + this.CreateProspectID().Substring(1)
+                            + " SET CurrentID = " + int.Parse(this.CreateProspectID())
                             + " WHERE TableName='Prospect'";
                         cmd.ExecuteNonQuery();
                         this.progBarTransfer.Value += 1;
@@ -639,12 +641,11 @@ namespace VeldeRex
         /// The passed string to be formatted
         /// </param>
         /// <returns>
-        /// The passed string, or "null" when there is none
+        /// The passed string, or an empty one when there is none
         /// </returns>
         private string FormatForSQL(string text)
         {
-            // The four-letter text "null" is stored as a string value, not as a database NULL.
-            return text != null ? text : "null";
+            return text != null ? text : string.Empty;
         }
 
         /// <summary>
@@ -666,10 +667,10 @@ namespace VeldeRex
             if (reader.Read())
             {
                 // The next ID is CurrentID + 1, left-padded with zeros to the length in Digits.
-                // For example, CurrentID 41 with Digits 5 gives "00042". When TableIDs has no
-                // 'Prospect' row, the result is an empty string.
+                // For example, CurrentID 41 with Digits 5 gives "00042"; a longer number is kept
+                // whole. When TableIDs has no 'Prospect' row, the result is an empty string.
                 prospectID = (reader.GetInt32(0) + 1).ToString();
-                while (prospectID.Length != reader.GetInt16(1))
+                while (prospectID.Length < reader.GetInt16(1))
                 {
                     prospectID = "0" + prospectID;
                 }
@@ -726,7 +727,7 @@ namespace VeldeRex
             try
             {
                 // Returns null when the field is unmapped or the cell has no value; callers
-                // replace null with an empty string or "null".
+                // replace null with an empty string.
                 return this.dgPreview[this.GetMappedField(field), rowIndex].Value.ToString();
             }
             catch (Exception)

@@ -570,105 +570,113 @@ namespace VeldeRex
             // end.
             SqlConnection myConnection = new SqlConnection(Globals.connectionString);
             myConnection.Open();
-
-            // The header fields are copied onto the item before any child rows, so SaveItem sees
-            // all edits together.
-            _activeItem.setItemID(txtItem.Text);
-            _activeItem.setDescription(txtDescription.Text);
-            _activeItem.setLPMainModuleCode(txtLPMainModule.Text);
-            _activeItem.setLPProjectFileName(txtLPFileName.Text);
-
-            foreach (DataGridViewRow dgrTemp in dgAvailableModules.Rows)
+            try
             {
-                // Skips the grid's empty new-row placeholder, whose combo cell is still null, and a
-                // blank row stored for it.
-                if (dgrTemp.Cells["dgViewModule"].Value != null && dgrTemp.Cells["dgViewModule"].Value != DBNull.Value)
+                // The header fields are copied onto the item before any child rows, so SaveItem sees
+                // all edits together.
+                _activeItem.setItemID(txtItem.Text);
+                _activeItem.setDescription(txtDescription.Text);
+                _activeItem.setLPMainModuleCode(txtLPMainModule.Text);
+                _activeItem.setLPProjectFileName(txtLPFileName.Text);
+
+                foreach (DataGridViewRow dgrTemp in dgAvailableModules.Rows)
                 {
-                    ItemModuleLink mdlLink = new ItemModuleLink();
-                    // Rows loaded from the item carry their link ID. A blank ID means the user
-                    // added the row, so a fresh ItemModuleLink is used. Its getID() is then -1,
-                    // which sends it to addItemModuleLink below.
-                    if (dgrTemp.Cells["dgID"].Value.ToString() != "")
+                    // Skips the grid's empty new-row placeholder, whose combo cell is still null, and a
+                    // blank row stored for it.
+                    if (dgrTemp.Cells["dgViewModule"].Value != null && dgrTemp.Cells["dgViewModule"].Value != DBNull.Value)
                     {
-                        mdlLink = _activeItem.getItemModuleLinkByID(int.Parse(dgrTemp.Cells["dgID"].Value.ToString()));
-                    }
-                    // Every link is tied to the item's internal ID, not to the item code typed in
-                    // txtItem.
-                    mdlLink.setItemID(_activeItem.getInItemID());
-                    mdlLink.setModuleItemID(int.Parse(((DataGridViewComboBoxCell)dgrTemp.Cells["dgViewModule"]).Value.ToString()));
-                    // A blank price leaves the link's current price as it is rather than setting
-                    // it to zero. float.Parse reads the text with the current culture's decimal
-                    // separator.
-                    if (dgrTemp.Cells["dgPrice"].Value.ToString() != "")
-                    {
-                        mdlLink.setPrice(float.Parse(dgrTemp.Cells["dgPrice"].Value.ToString()));
-                    }
-                    if (dgrTemp.Cells["dgRenewPrice"].Value.ToString() != "")
-                    {
-                        mdlLink.setRenewalPrice(float.Parse(dgrTemp.Cells["dgRenewPrice"].Value.ToString()));
-                    }
-                    // -1 is the ID of a link not yet stored. Any other value updates the existing
-                    // link on the item.
-                    if (mdlLink.getID() == -1)
-                    {
-                        _activeItem.addItemModuleLink(mdlLink);
-                    }
-                    else
-                    {
-                        _activeItem.updateItemModuleLink(mdlLink);
+                        ItemModuleLink mdlLink = new ItemModuleLink();
+                        // Rows loaded from the item carry their link ID. A blank ID means the user
+                        // added the row, so a fresh ItemModuleLink is used. Its getID() is then -1,
+                        // which sends it to addItemModuleLink below.
+                        if (dgrTemp.Cells["dgID"].Value.ToString() != "")
+                        {
+                            mdlLink = _activeItem.getItemModuleLinkByID(int.Parse(dgrTemp.Cells["dgID"].Value.ToString()));
+                        }
+                        // Every link is tied to the item's internal ID, not to the item code typed in
+                        // txtItem.
+                        mdlLink.setItemID(_activeItem.getInItemID());
+                        mdlLink.setModuleItemID(int.Parse(((DataGridViewComboBoxCell)dgrTemp.Cells["dgViewModule"]).Value.ToString()));
+                        // A blank price leaves the link's current price as it is rather than setting
+                        // it to zero. float.Parse reads the text with the current culture's decimal
+                        // separator.
+                        if (dgrTemp.Cells["dgPrice"].Value.ToString() != "")
+                        {
+                            mdlLink.setPrice(float.Parse(dgrTemp.Cells["dgPrice"].Value.ToString()));
+                        }
+                        if (dgrTemp.Cells["dgRenewPrice"].Value.ToString() != "")
+                        {
+                            mdlLink.setRenewalPrice(float.Parse(dgrTemp.Cells["dgRenewPrice"].Value.ToString()));
+                        }
+                        // -1 is the ID of a link not yet stored. Any other value updates the existing
+                        // link on the item.
+                        if (mdlLink.getID() == -1)
+                        {
+                            _activeItem.addItemModuleLink(mdlLink);
+                        }
+                        else
+                        {
+                            _activeItem.updateItemModuleLink(mdlLink);
+                        }
                     }
                 }
-            }
 
-            foreach (DataGridViewRow dgrTemp in dgProductDownload.Rows)
-            {
-                // File name is the field that decides whether a row is saved at all. The new-row
-                // placeholder has null here, a blank row stored for it DBNull, and both are skipped.
-                if (dgrTemp.Cells["dgFileName"].Value != null && dgrTemp.Cells["dgFileName"].Value != DBNull.Value)
+                foreach (DataGridViewRow dgrTemp in dgProductDownload.Rows)
                 {
-                    ProductDownload prdDownload = new ProductDownload();
-                    if (dgrTemp.Cells["dgDownloadID"].Value.ToString() != "")
+                    // File name is the field that decides whether a row is saved at all. The new-row
+                    // placeholder has null here, a blank row stored for it DBNull, and both are skipped.
+                    if (dgrTemp.Cells["dgFileName"].Value != null && dgrTemp.Cells["dgFileName"].Value != DBNull.Value)
                     {
-                        prdDownload = _activeItem.getProductDownloadByID(int.Parse(dgrTemp.Cells["dgDownloadID"].Value.ToString()));
-                    }
-                    prdDownload.setExID(_activeItem.getInItemID());
-                    // Version, year and order must hold numbers and the check box must hold "true"
-                    // or "false". Otherwise the Parse calls throw, and nothing reaches SaveItem.
-                    prdDownload.SetIsCurrentProduct(bool.Parse(dgrTemp.Cells["dgCurrentProduct"].Value.ToString()));
-                    prdDownload.setFileDescription(dgrTemp.Cells["dgFileDescription"].Value.ToString());
-                    prdDownload.setFileName(dgrTemp.Cells["dgFileName"].Value.ToString());
-                    prdDownload.setProductVersion(float.Parse(dgrTemp.Cells["dgProductVersion"].Value.ToString()));
-                    prdDownload.setProductYear(int.Parse(dgrTemp.Cells["dgProductYear"].Value.ToString()));
-                    prdDownload.setDownloadOrder(int.Parse(dgrTemp.Cells["dgDownloadOrder"].Value.ToString()));
-                    // A condition is set only when one is chosen. The ID is resolved to a full
-                    // module item over the shared connection.
-                    if (dgrTemp.Cells["dgCountryCondition"].Value.ToString() != "")
-                    {
-                        prdDownload.setCountryCondition(new ModuleItemDM().LoadModuleItemByID(new ModuleItem(int.Parse(dgrTemp.Cells["dgCountryCondition"].Value.ToString()), -1), myConnection));
-                    }
-                    if (dgrTemp.Cells["dgLanguageCondition"].Value.ToString() != "")
-                    {
-                        prdDownload.setLanguageCondition(new ModuleItemDM().LoadModuleItemByID(new ModuleItem(int.Parse(dgrTemp.Cells["dgLanguageCondition"].Value.ToString()), -1), myConnection));
-                    }
-                    if (dgrTemp.Cells["dgAdditionalCondition"].Value.ToString() != "")
-                    {
-                        prdDownload.setAdditionalCondition(new ModuleItemDM().LoadModuleItemByID(new ModuleItem(int.Parse(dgrTemp.Cells["dgAdditionalCondition"].Value.ToString()), -1), myConnection));
-                    }
-                    // Same rule as for module links: -1 adds a new download, and any other ID
-                    // updates the existing one.
-                    if (prdDownload.getID() == -1)
-                    {
-                        _activeItem.addProductDownload(prdDownload);
-                    }
-                    else
-                    {
-                        _activeItem.updateProductDownload(prdDownload);
+                        ProductDownload prdDownload = new ProductDownload();
+                        if (dgrTemp.Cells["dgDownloadID"].Value.ToString() != "")
+                        {
+                            prdDownload = _activeItem.getProductDownloadByID(int.Parse(dgrTemp.Cells["dgDownloadID"].Value.ToString()));
+                        }
+                        prdDownload.setExID(_activeItem.getInItemID());
+                        // Version, year and order must hold numbers and the check box must hold "true"
+                        // or "false". Otherwise the Parse calls throw, and nothing reaches SaveItem.
+                        prdDownload.SetIsCurrentProduct(bool.Parse(dgrTemp.Cells["dgCurrentProduct"].Value.ToString()));
+                        prdDownload.setFileDescription(dgrTemp.Cells["dgFileDescription"].Value.ToString());
+                        prdDownload.setFileName(dgrTemp.Cells["dgFileName"].Value.ToString());
+                        prdDownload.setProductVersion(float.Parse(dgrTemp.Cells["dgProductVersion"].Value.ToString()));
+                        prdDownload.setProductYear(int.Parse(dgrTemp.Cells["dgProductYear"].Value.ToString()));
+                        prdDownload.setDownloadOrder(int.Parse(dgrTemp.Cells["dgDownloadOrder"].Value.ToString()));
+                        // A condition is set only when one is chosen. The ID is resolved to a full
+                        // module item over the shared connection.
+                        if (dgrTemp.Cells["dgCountryCondition"].Value.ToString() != "")
+                        {
+                            prdDownload.setCountryCondition(new ModuleItemDM().LoadModuleItemByID(new ModuleItem(int.Parse(dgrTemp.Cells["dgCountryCondition"].Value.ToString()), -1), myConnection));
+                        }
+                        if (dgrTemp.Cells["dgLanguageCondition"].Value.ToString() != "")
+                        {
+                            prdDownload.setLanguageCondition(new ModuleItemDM().LoadModuleItemByID(new ModuleItem(int.Parse(dgrTemp.Cells["dgLanguageCondition"].Value.ToString()), -1), myConnection));
+                        }
+                        if (dgrTemp.Cells["dgAdditionalCondition"].Value.ToString() != "")
+                        {
+                            prdDownload.setAdditionalCondition(new ModuleItemDM().LoadModuleItemByID(new ModuleItem(int.Parse(dgrTemp.Cells["dgAdditionalCondition"].Value.ToString()), -1), myConnection));
+                        }
+                        // Same rule as for module links: -1 adds a new download, and any other ID
+                        // updates the existing one.
+                        if (prdDownload.getID() == -1)
+                        {
+                            _activeItem.addProductDownload(prdDownload);
+                        }
+                        else
+                        {
+                            _activeItem.updateProductDownload(prdDownload);
+                        }
                     }
                 }
-            }
 
-            // Writes the item together with the module links and downloads collected above.
-            _activeItem.SaveItem(myConnection);
+                // Writes the item together with the module links and downloads collected above.
+                _activeItem.SaveItem(myConnection);
+            }
+            finally
+            {
+                myConnection.Close();
+            }
+            // Shows the stored rows with their new IDs, so that a second Save updates them.
+            setActiveItem(_activeItem);
         }
     }
 }

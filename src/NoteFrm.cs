@@ -826,17 +826,23 @@ namespace VeldeRex
 
 				knowledgeBase = command.ExecuteReader();
 				// If several topics share the subject, the last row read sets the body and the
-				// subject. If none match, the body and subject stay empty.
+				// subject. If none match, nothing is sent.
 				while (knowledgeBase.Read())
 				{
 					thisemail.Body = knowledgeBase[0].ToString();
 					thisemail.Subject = "Response: " + knowledgeBase[1].ToString();
 				}
+				knowledgeBase.Close();
+				connection.Close();
+				if (string.IsNullOrEmpty(thisemail.Subject))
+				{
+					MessageBox.Show("No article has this subject; nothing was sent.");
+					return;
+				}
 				thisemail.IsBodyHtml = true;
 				SmtpClient send = new SmtpClient();
-				// Sending runs asynchronously, so the message below is shown before delivery
-				// finishes.
-				send.SendAsync(thisemail, new Object());
+				// Sending waits for delivery, so a failure stops before the message below.
+				send.Send(thisemail);
 				MessageBox.Show("Email sent successfully");
                 ArticleEmailed = true;
                 this.emailedAddress = _activeCustomer.getEmail();

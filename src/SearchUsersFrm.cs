@@ -887,6 +887,9 @@ namespace VeldeRex
 			SqlCommand myCommand = new SqlCommand("",myConnection);
 			myCommand.CommandText = "SELECT * FROM usrUserType";
 			SqlDataReader myReader = myCommand.ExecuteReader();
+			// The table's types replace the designer's, after the placeholder at index 0.
+			cmbUserType.Items.Clear();
+			cmbUserType.Items.Add("Select A Type");
 			while(myReader.Read())
 			{
 				// Takes the fourth column of usrUserType as the display text, so this depends on
@@ -900,13 +903,13 @@ namespace VeldeRex
             myCommand = new SqlCommand("", myConnection);
             myCommand.CommandText = "SELECT Sales_Stage FROM Prospect GROUP BY Sales_Stage";
             myReader = myCommand.ExecuteReader();
+            // The stages follow a placeholder at index 0, which filters nothing.
+            cmbSalesStage.Items.Add("Select a Stage");
             while (myReader.Read())
             {
                 cmbSalesStage.Items.Add(myReader.GetValue(0));
             }
             myReader.Close();
-            // Throws if Prospect returned no Sales_Stage rows, because index 0 then does not
-            // exist.
             cmbSalesStage.SelectedIndex = 0;
             myConnection.Close();
             // Runs the search at load only when the ID is longer than 3 characters or the company
@@ -1095,7 +1098,7 @@ namespace VeldeRex
                             // with the selected text.
                             mySelect.Parameters.AddWithValue("@SalesStage", "%" + cmbSalesStage.Text);
                         }
-                        if (strType == "Prospect" && cmbSrchIntrst.SelectedIndex > 0)
+                        if (strType == "Prospect" && cmbSrchIntrst.SelectedIndex >= 0)
                         {
                             strSql = strSql + " AND Interest Like @Interest ";
                             // Like the sales stage, this matches values that end with the selected

@@ -133,8 +133,8 @@ namespace VeldeRex
 		}
 
 		/// <summary>
-		/// Resolves the group ID from the combo text, then writes it to App_Users_Security_Groups,
-		/// and afterwards disables Apply until the next selection.
+		/// Resolves the group ID from the combo text, then writes it to App_Users_Security_Groups
+		/// for the user in txtUserID, and afterwards disables Apply until the next selection.
 		/// </summary>
 		private void SaveUser()
 		{
@@ -150,8 +150,9 @@ namespace VeldeRex
 			}
 			sqlDataReader.Close();
 			sqlCommand.Parameters.Clear();
-			sqlCommand.CommandText = "UPDATE App_Users_Security_Groups SET ID_Security_Group = @GroupID";
+			sqlCommand.CommandText = "UPDATE App_Users_Security_Groups SET ID_Security_Group = @GroupID WHERE ID_User = @UserID";
 			sqlCommand.Parameters.AddWithValue("@GroupID", this.txtGroupID.Text);
+			sqlCommand.Parameters.AddWithValue("@UserID", this.txtUserID.Text);
 			sqlCommand.ExecuteNonQuery();
 			sqlConnection.Close();
 			this.btnApply.Enabled = false;
@@ -255,7 +256,7 @@ namespace VeldeRex
 			this.cmbGroup.Name = "cmbGroup";
 			this.cmbGroup.Size = new Size(206, 21);
 			this.cmbGroup.TabIndex = 1;
-			this.cmbGroup.SelectedIndexChanged += new EventHandler(this.cmbUser_SelectedIndexChanged);
+			this.cmbGroup.SelectedIndexChanged += new EventHandler(this.cmbGroup_SelectedIndexChanged);
 			this.btnApply.Location = new Point(147, 12);
 			this.btnApply.Name = "btnApply";
 			this.btnApply.Size = new Size(97, 23);

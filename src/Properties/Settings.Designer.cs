@@ -52,7 +52,7 @@ namespace VeldeRex.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=db-server.example\\SQLMAIN;Initial Catalog=LedgerData;Pe" +
-            "rsist Security Info=True;User ID=<db-user>;Password=<db-password>")]
+            "rsist Security Info=True")]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         public string DynacomConn {
             get {
@@ -63,7 +63,7 @@ namespace VeldeRex.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Data Source=db-server.example\\SQLMAIN;Initial Catalog=CrmData;Persist Security Info=" +
-            "True;User ID=<db-user>;Password=<db-password>")]
+            "True")]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         public string CRMConn {
             get {
@@ -73,7 +73,7 @@ namespace VeldeRex.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10;Port3306;Database=dorratec_support;user=kb_user;Password=<KB_PASSWORD>;Option=3;")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Driver={MySQL ODBC 3.51 Driver};Server=203.0.113.10;Port3306;Database=dorratec_support;Option=3;")]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         public string KBConn {
             get {
