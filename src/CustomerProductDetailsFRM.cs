@@ -42,11 +42,13 @@ namespace VeldeRex
 		public CustomerProductDetailsFRM()
 		{
 			this.InitializeComponent();
+			GridEditing.Attach(this.dataGridView1);
 		}
 
 		public CustomerProductDetailsFRM(Form mdiParent)
 		{
 			this.InitializeComponent();
+			GridEditing.Attach(this.dataGridView1);
 			base.MdiParent = mdiParent;
 		}
 

@@ -4,9 +4,9 @@ using System.Windows.Forms;
 namespace VeldeRex
 {
     /// <summary>
-    /// Lets a user edit grids bound to a DataView as the screens expect on Mono's DataGridView as
-    /// on .NET's: a row typed into the '*' row is kept, and a combo column bound to a lookup view
-    /// shows its DisplayMember and stores its ValueMember.
+    /// Lets a user edit grids bound to a DataView or a DataTable as the screens expect on Mono's
+    /// DataGridView as on .NET's: a row typed into the '*' row is kept, and a combo column bound to
+    /// a lookup view shows its DisplayMember and stores its ValueMember.
     /// </summary>
     public static class GridEditing
     {
@@ -31,7 +31,7 @@ namespace VeldeRex
             DataGridView.HitTestInfo hit = grid.HitTest(e.X, e.Y);
             if (hit.Type != DataGridViewHitTestType.Cell || hit.RowIndex != grid.NewRowIndex) return;
             grid.AllowUserToAddRows = false;
-            ((DataView)grid.DataSource).Table.Rows.Add();
+            (grid.DataSource as DataTable ?? ((DataView)grid.DataSource).Table).Rows.Add();
             grid.AllowUserToAddRows = true;
         }
 

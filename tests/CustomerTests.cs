@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using DorraTecDLL.Business;
 using Xunit;
@@ -47,6 +48,7 @@ namespace VeldeRex.Tests
                     Assert.True(found.Rows.Count == 1, "filter " + i);
                     Assert.Equal("S" + u + "A", found.Rows[0]["CustID"]);
                 }
+                Assert.Equal(new[] { "Select A Type", "End user", "Reseller", "Both - End user and reseller", "Admin" }, Ui.Get<ComboBox>(search, "cmbUserType").Items.Cast<object>().Select(o => o.ToString()).ToArray());
                 DataRow row = search_().Rows[0];
                 Assert.Equal("# Of Records 1", Ui.Get<Label>(search, "label12").Text);
                 Assert.Equal("End user", row["usrUserTypeDesc"]);

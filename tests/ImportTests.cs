@@ -88,5 +88,46 @@ namespace VeldeRex.Tests
             Assert.Equal(12, Data.Scalar(Data.Crm, "SELECT ID_Accounting_Software FROM Prospect_Accounting_Details WHERE ID_Prospect = @p", "@p", imported.Rows[1]["InProspectID"]));
             Assert.Null(Data.Scalar(Data.Crm, "SELECT ID_Accounting_Software FROM Prospect_Accounting_Details WHERE ID_Prospect = @p", "@p", imported.Rows[2]["InProspectID"]));
         }
+
+        [Fact]
+        public void AssignedIDsGoOnPastTheDigitsAndPreviousThenNextTransfersAgain()
+        {
+            string u = Data.Letters();
+            string file = Path.Combine(Path.GetTempPath(), "wide" + u + ".csv");
+            File.WriteAllLines(file, new[] { "Name,Tel1,City", "One" + u + ",111,\"Town, " + u + "\"", "Two" + u + ",222,Plain" + u });
+            object counter = Data.Scalar(Data.Crm, "SELECT CurrentID FROM TableIDs WHERE TableName = 'Prospect'");
+            Func<string[]> ids = () => Data.Rows(Data.Crm, "SELECT ProspectID FROM Import_Prospects_Temp").Rows.Cast<DataRow>().Select(r => (string)r[0]).OrderBy(id => int.Parse(id)).ToArray();
+            DataTable first = null;
+            string[] again = null;
+            try
+            {
+                Data.Scalar(Data.Crm, "UPDATE TableIDs SET CurrentID = 99998 WHERE TableName = 'Prospect'");
+                Ui.Run(() =>
+                {
+                    frmMain main = Ui.MainWindow();
+                    Import_ProspectsFRM wizard = OpenWizard(main, file);
+                    Ui.Call(wizard, "btnNext_Click");
+                    Ui.Get<CheckBox>(wizard, "chkFirstAsHeader").Checked = true;
+                    Ui.Call(wizard, "btnNext_Click");
+                    DataGridView mapping = Ui.Get<DataGridView>(wizard, "dgFieldMapping");
+                    for (int i = 0; i < 3; i++) mapping["Mapped Fields", i].Value = new[] { "Name", "Tel1", "City" }[i];
+                    Ui.Get<CheckBox>(wizard, "chkAssignIDs").Checked = true;
+                    Ui.Call(wizard, "btnNext_Click");
+                    first = Data.Rows(Data.Crm, "SELECT ProspectID, City, Addr2 FROM Import_Prospects_Temp WHERE Name = @n", "@n", "One" + u);
+                    Assert.Equal(new[] { "99999", "100000", "100001" }, ids());
+                    Ui.Call(wizard, "btnPrevious_Click");
+                    Assert.Equal(2, Ui.Get<TabControl>(wizard, "tabControl").SelectedIndex);
+                    Data.Scalar(Data.Crm, "DELETE FROM Import_Prospects_Temp");
+                    Ui.Call(wizard, "btnNext_Click");
+                    again = ids();
+                });
+            }
+            finally
+            {
+                Data.Scalar(Data.Crm, "UPDATE TableIDs SET CurrentID = @c WHERE TableName = 'Prospect'", "@c", counter);
+            }
+            Assert.Equal(new object[] { "99999", "Town, " + u, "" }, first.Rows[0].ItemArray);
+            Assert.Equal(new[] { "100002", "100003", "100004" }, again);
+        }
     }
 }

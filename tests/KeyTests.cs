@@ -80,6 +80,7 @@ namespace VeldeRex.Tests
                 CustomerProductDetailsFRM details = Ui.Child<CustomerProductDetailsFRM>(main);
                 DataGridView grid = Ui.Get<DataGridView>(details, "dataGridView1");
                 Assert.Equal("OLD-KEY", grid[3, 0].Value);
+                Assert.Equal("Module A " + catalog.Code, grid["dgModuleDescription", 0].FormattedValue);
                 Assert.Equal("MA" + catalog.Code, grid[5, 0].Value);
                 grid[0, 0].Value = true;
                 grid[0, 1].Value = true;

@@ -105,6 +105,16 @@ namespace VeldeRex.Tests
                 Ui.Call(form, "btnEmailArticle_Click");
             });
             Assert.Empty(Ui.Messages);
+
+            string other = Data.Unique("none") + "@mail.example";
+            OnNewNote(other, form =>
+            {
+                Ui.Get<ComboBox>(form, "cmbArticles").Text = "No article " + _name;
+                Ui.Answer(DialogResult.OK);
+                Ui.Call(form, "btnEmailArticle_Click");
+            });
+            Assert.Equal(new[] { "No article has this subject; nothing was sent." }, Ui.Messages.ToArray());
+            Assert.Null(Data.MailTo(other, 2));
         }
 
         [Fact]

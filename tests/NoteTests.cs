@@ -93,12 +93,14 @@ namespace VeldeRex.Tests
         }
 
         [Fact]
-        public void GroupSecurityRightsCreatesAGroupAndStoresTheChosenOne()
+        public void GroupSecurityRightsCreatesAGroupAndTakesThePickedOneForNoOtherUser()
         {
             string existing = Data.Unique("Group");
-            Data.Insert(Data.Crm, "App_Security_Groups", "Name", existing);
-            Data.Insert(Data.Crm, "App_Users_Security_Groups", "ID_User", 1, "ID_Security_Group", 1);
+            int existingID = Data.Insert(Data.Crm, "App_Security_Groups", "Name", existing);
+            int user = Data.Insert(Data.Crm, "App_Users", "ScreenName", Data.Unique("user"), "Password", "pw");
+            Data.Insert(Data.Crm, "App_Users_Security_Groups", "ID_User", user, "ID_Security_Group", existingID);
             string created = Data.Unique("New");
+            string pickedID = null;
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
@@ -110,10 +112,11 @@ namespace VeldeRex.Tests
                 Ui.Call(groups, "btnNew_Click");
                 Assert.True(combo.Items.Contains(created));
                 Pick(combo, created);
+                pickedID = Ui.Get<TextBox>(groups, "txtGroupID").Text;
                 Ui.Call(groups, "btnApply_Click");
             });
-            object createdID = Data.Scalar(Data.Crm, "SELECT ID FROM App_Security_Groups WHERE Name = @n", "@n", created);
-            Assert.Equal(createdID, Data.Scalar(Data.Crm, "SELECT MAX(ID_Security_Group) FROM App_Users_Security_Groups WHERE ID_User = 1"));
+            Assert.Equal(Data.Scalar(Data.Crm, "SELECT ID FROM App_Security_Groups WHERE Name = @n", "@n", created).ToString(), pickedID);
+            Assert.Equal(existingID, Data.Scalar(Data.Crm, "SELECT ID_Security_Group FROM App_Users_Security_Groups WHERE ID_User = @u", "@u", user));
         }
     }
 }

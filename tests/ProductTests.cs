@@ -31,10 +31,12 @@ namespace VeldeRex.Tests
                 Ui.Click(moduleGrid, "dgDemo", 0);
                 Ui.Enter(moduleGrid, "dgModule", 1, "Module B " + catalog.Code);
                 Ui.Call(products, "btnSave_Click");
+                Ui.Call(products, "btnSave_Click");
 
                 Ui.Enter(productGrid, "dgViewItems", 1, "Payroll " + catalog.Code);
                 Ui.Enter(productGrid, "dgExpiryDate", 1, "01/02/2028");
                 Ui.Enter(productGrid, "dgSerialNumber", 1, "SER-NEW");
+                Ui.Call(products, "btnSave_Click");
                 Ui.Call(products, "btnSave_Click");
                 products.Close();
 
@@ -56,32 +58,30 @@ namespace VeldeRex.Tests
         }
 
         [Fact]
-        public void DeleteProductNeedsAManagerLogInAndRemovesTheProductWithItsModules()
+        public void DeleteProductNeedsAManagersLogInAndRemovesTheProductWithItsModules()
         {
             Catalog catalog = new Catalog();
-            string manager = Data.Unique("mgr");
-            Data.Insert(Data.Crm, "App_Users", "ScreenName", manager, "Password", "boss");
+            string manager = Data.Unique("mgr"), clerk = Data.Unique("clk");
+            int managerID = Data.Insert(Data.Crm, "App_Users", "ScreenName", manager, "Password", "boss");
+            Data.Insert(Data.Crm, "App_Users", "ScreenName", clerk, "Password", "clerk");
+            Data.Insert(Data.Crm, "App_Users_Security_Groups", "ID_User", managerID, "ID_Security_Group", Data.Scalar(Data.Crm, "SELECT ID FROM App_Security_Groups WHERE Name = 'Manager'"));
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
                 CustomerProducts products = catalog.OpenProducts(main);
-                Action<string> logIn = password => Ui.Answer(form => { ((LogIn)form).txtScreenName.Text = manager; ((LogIn)form).txtPassword.Text = password; form.DialogResult = DialogResult.OK; });
-                Ui.Answer(DialogResult.OK);
-                logIn("wrong");
-                Ui.Answer(DialogResult.OK);
-                Ui.Call(products, "btnDelete_Click");
-                Assert.Equal(1L, Convert.ToInt64(Data.Scalar(Data.Main, "SELECT COUNT(*) FROM usrCustomerProducts WHERE ID = @id", "@id", catalog.ProductID)));
-
-                Ui.Answer(DialogResult.OK);
-                logIn("boss");
-                Ui.Answer(DialogResult.OK);
-                Ui.Call(products, "btnDelete_Click");
+                foreach (string[] login in new[] { new[] { manager, "wrong" }, new[] { clerk, "clerk" }, new[] { manager, "boss" } })
+                {
+                    Assert.Equal(1L, Convert.ToInt64(Data.Scalar(Data.Main, "SELECT COUNT(*) FROM usrCustomerProducts WHERE ID = @id", "@id", catalog.ProductID)));
+                    Ui.Answer(DialogResult.OK);
+                    Ui.Answer(form => { ((LogIn)form).txtScreenName.Text = login[0]; ((LogIn)form).txtPassword.Text = login[1]; form.DialogResult = DialogResult.OK; });
+                    Ui.Answer(DialogResult.OK);
+                    Ui.Call(products, "btnDelete_Click");
+                }
                 Assert.Equal(0, ((DataView)Ui.Get<DataGridView>(products, "dgvCustProducts").DataSource).Count);
             });
-            Assert.Equal(new[] { "Are you sure you want to delete this product from the customer?\nThis is permenant and can not be undone!",
-                "Manager authentication failed. The product was not deleted.",
-                "Are you sure you want to delete this product from the customer?\nThis is permenant and can not be undone!",
-                "Customer Product Deleted Successfully" }, Ui.Messages.ToArray());
+            string sure = "Are you sure you want to delete this product from the customer?\nThis is permenant and can not be undone!";
+            string failed = "Manager authentication failed. The product was not deleted.";
+            Assert.Equal(new[] { sure, failed, sure, failed, sure, "Customer Product Deleted Successfully" }, Ui.Messages.ToArray());
             Assert.Equal(0L, Convert.ToInt64(Data.Scalar(Data.Main, "SELECT COUNT(*) FROM usrCustomerProducts WHERE ID = @id", "@id", catalog.ProductID)));
             Assert.Equal(0L, Convert.ToInt64(Data.Scalar(Data.Main, "SELECT COUNT(*) FROM usrCustomerProductModules WHERE CustomerProductID = @id", "@id", catalog.ProductID)));
         }
@@ -108,27 +108,29 @@ namespace VeldeRex.Tests
                 DataGridView downloads = Ui.Get<DataGridView>(details, "dgProductDownload");
                 Assert.Equal("old.exe", downloads["dgFileName", 0].Value);
                 Ui.Enter(downloads, "dgProductYear", 0, "2027");
-                Ui.Click(downloads, "dgCurrentProduct", 1);
+                Ui.Click(downloads, "dgCurrentProduct", 0);
                 string[] typed = { "Setup", "setup.exe", "2.5", "2026", "2", "Module A " + catalog.Code };
                 string[] columns = { "dgFileDescription", "dgFileName", "dgProductVersion", "dgProductYear", "dgDownloadOrder", "dgCountryCondition" };
                 for (int i = 0; i < typed.Length; i++) Ui.Enter(downloads, columns[i], 1, typed[i]);
+                Ui.Call(details, "btnSave_Click");
                 Ui.Call(details, "btnSave_Click");
                 details.Close();
 
                 Ui.MenuEntry(main, "menuItem10", catalog.ItemID);
                 details = Ui.Child<ItemDetailsFrm>(main);
                 downloads = Ui.Get<DataGridView>(details, "dgProductDownload");
-                shown = new[] { Ui.Get<DataGridView>(details, "dgAvailableModules")["dgViewModule", 1].FormattedValue, downloads["dgCountryCondition", 1].FormattedValue, downloads["dgCurrentProduct", 1].Value }
+                shown = new[] { Ui.Get<DataGridView>(details, "dgAvailableModules")["dgViewModule", 1].FormattedValue, downloads["dgCountryCondition", 1].FormattedValue, downloads["dgCurrentProduct", 0].Value }
                     .Select(v => v.ToString()).ToArray();
             });
             Assert.Equal(12.5, Data.Scalar(Data.Main, "SELECT Price FROM usrItemModuleLinks WHERE ID = @id", "@id", link));
             Assert.Equal(3.0, Data.Scalar(Data.Main, "SELECT Price FROM usrItemModuleLinks WHERE ItemID = @i AND ModuleItemID = @m", "@i", catalog.ItemID, "@m", catalog.ModuleItemB));
+            Assert.Equal(2L, Convert.ToInt64(Data.Scalar(Data.Main, "SELECT COUNT(*) FROM usrItemModuleLinks WHERE ItemID = @i", "@i", catalog.ItemID)));
             DataTable stored = Data.Rows(Data.Main, "SELECT * FROM usrProductDownloads WHERE ExID = @i ORDER BY ID", "@i", catalog.ItemID);
             Assert.Equal(2, stored.Rows.Count);
             Assert.Equal(2027, stored.Rows[0]["ProductYear"]);
             Assert.Equal("setup.exe", stored.Rows[1]["FileName"]);
             Assert.Equal(catalog.ModuleItemA, stored.Rows[1]["CountryCondition"]);
-            Assert.Equal(true, stored.Rows[1]["IsCurrentProduct"]);
+            Assert.Equal(new object[] { true, false }, new[] { stored.Rows[0]["IsCurrentProduct"], stored.Rows[1]["IsCurrentProduct"] });
             Assert.Equal(new[] { "Module B " + catalog.Code, "Module A " + catalog.Code, "True" }, shown);
         }
     }

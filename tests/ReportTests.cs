@@ -151,9 +151,9 @@ namespace VeldeRex.Tests
         [Fact]
         public void TheSButtonAddsAFreeCustomerFromTheSearchAndRefusesACheckedOutOne()
         {
-            Data.Insert(Data.Crm, "Prospect", "Name", "Prospect " + _u, "Sales_Stage", "Lead");
             Customer("Free" + _u);
             Customer("Held" + _u, "usrCheckedOutBy", 999999);
+            Data.Customer("Else" + _u, "Elsewhere", "Area", "Else" + _u, "Cntry", "Land" + _u);
             Ui.Run(() =>
             {
                 frmMain main;
@@ -174,8 +174,14 @@ namespace VeldeRex.Tests
                 Assert.Equal(new[] { "Free" + _u }, Listed(report));
                 Assert.Equal("Free" + _u, Ui.Get<TextBox>(report, "txtCustomerID").Text);
                 Assert.Equal(employee.getEmployeeID(), CheckedOutBy("Free" + _u));
+                // A new batch from another province leaves the selected customer out; Submit still
+                // releases it.
+                GetMoreCustomers(report, "Else" + _u + ": Land" + _u);
+                Ui.Call(report, "btnSubmit_Click");
+                Assert.Equal(new[] { "Else" + _u }, Listed(report));
                 Ui.Get<ListBox>(report, "lstMyCustomers").Items.Clear();
             });
+            Assert.Equal(DBNull.Value, CheckedOutBy("Free" + _u));
             Assert.Equal(new[] { "Customer Currently Checked Out" }, Ui.Messages.ToArray());
         }
 
