@@ -69,6 +69,9 @@ namespace VeldeRex
 			if (_searchUsersFrm == null || _searchUsersFrm.IsDisposed)
 			{
 				_searchUsersFrm = new SearchUsersFrm(this);
+				// Mono's DataGrid throws when it loses the focus with nothing bound, so the results
+				// start as an empty table.
+				_searchUsersFrm.getSearchResultGrid().DataSource = new System.Data.DataTable("Customers");
 				_searchUsersFrm.getSearchResultGrid().DoubleClick += new EventHandler(this.searchResults_DoubleClick);
 			}
 			return _searchUsersFrm;

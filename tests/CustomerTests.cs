@@ -28,6 +28,8 @@ namespace VeldeRex.Tests
                 Data.Scalar(Data.Main, "UPDATE Cust SET usrCheckedOutBy = @e WHERE InCustID = @c", "@e", employee.getEmployeeID(), "@c", inCustID);
                 Ui.Menu(main, "menuItem2");
                 SearchUsersFrm search = Ui.Child<SearchUsersFrm>(main);
+                // The empty results grid loses the focus, as when a user clicks it and then a box.
+                Ui.Call(search.getSearchResultGrid(), "OnLeave", EventArgs.Empty);
                 string[] boxes = { "txtCompanyName", "txtContact", "txtCity", "txtState", "txtPhone", "txtFax", "txtPostalCode", "txtEmail", "txtReseller", "txtAddress" };
                 string[] values = { "Acme" + u, "Ann" + u, "Tor" + u, "ON" + u, "416" + u, "905" + u, "M5" + u, "a" + u, "RS" + u, "Main " + u };
                 string[] combos = { "cmbCountry", "cmbUserType", "cmbStatus" };
