@@ -309,14 +309,12 @@ namespace VeldeRex
             }
         }
 
-        public string getCustomeTableForSearching()
+        public string getCustomerTableForSearching()
         {
-            string query = "";
             // The extra row has ExID -1 and columns in the table's order, which UNION requires. If
             // usrCustomerRptComplete gains or reorders columns, this row has to match.
-            query = "(SELECT * FROM usrCustomerRptComplete ucrc UNION (SELECT '' As ID, '' As DynaStamp, -1 As ExID, -1 As ID_Report, -1 As ID_EMP, 0 As IsComplete, " + 
+            return "(SELECT * FROM usrCustomerRptComplete ucrc UNION (SELECT '' As ID, '' As DynaStamp, -1 As ExID, -1 As ID_Report, -1 As ID_EMP, 0 As IsComplete, " + 
                 "GETDATE() As CompletionDate, 0 As SkippedCustomer)) As ucrc";
-            return query;
         }
 
 		/// <summary>
@@ -381,15 +379,15 @@ namespace VeldeRex
             }
             remCustomer.Save(((frmMain)MdiParent).sqlConnMain);
             DorraTecDLL.Business.Customer[] myNewArray = customers;
-            int waxIndex = getCustomerIndex(remCustomer);
+            int customerIndex = getCustomerIndex(remCustomer);
             // A customer no longer in the batch has nothing to drop.
-            if (waxIndex == -1) return;
+            if (customerIndex == -1) return;
             customers = new DorraTecDLL.Business.Customer[customers.Length - 1];
-            for (int i = 0; i < waxIndex; i++)
+            for (int i = 0; i < customerIndex; i++)
             {
                 customers[i] = myNewArray[i];
             }
-            for (int i = (waxIndex + 1); i < myNewArray.Length; i++)
+            for (int i = (customerIndex + 1); i < myNewArray.Length; i++)
             {
                 customers[i - 1] = myNewArray[i];
             }
@@ -826,23 +824,22 @@ namespace VeldeRex
         }
         private void searchUsers_dgSearchResults_DoubleClick(object sender, System.EventArgs e)
         {
-            int i = -1;
             DataGrid dSearchResults = searchUser.getSearchResultGrid();
-            i = dSearchResults.CurrentRowIndex;
+            int i = dSearchResults.CurrentRowIndex;
             
             
             // Column 0 of the search grid is taken as the customer ID.
-            DorraTecDLL.Business.Customer name = new DorraTecDLL.Business.Customer(dSearchResults[i, 0].ToString());
+            DorraTecDLL.Business.Customer customer = new DorraTecDLL.Business.Customer(dSearchResults[i, 0].ToString());
             if (((frmMain)MdiParent).sqlConnMain.State != ConnectionState.Open)
             {
                 ((frmMain)MdiParent).sqlConnMain.Open();
             }
-            name = new DorraTecDLL.Data.CustomerDM().LoadCustomer(name, ((frmMain)MdiParent).sqlConnMain);
+            customer = new DorraTecDLL.Data.CustomerDM().LoadCustomer(customer, ((frmMain)MdiParent).sqlConnMain);
             // A CheckedOutBy of zero or less means nobody holds the customer, so this employee may
             // take it.
-            if (name.getCheckedOutBy() <= 0)
+            if (customer.getCheckedOutBy() <= 0)
             {
-                this.cust = name;
+                this.cust = customer;
                 this.addCustomer(cust);
                 this.cust.setCheckedOutBy(myParent.getCurrentEmployee().getEmployeeID());
                 this.cust.Save(((frmMain)MdiParent).sqlConnMain);
@@ -1054,7 +1051,7 @@ namespace VeldeRex
 
         private void setSelectedCustomer(DorraTecDLL.Business.Customer cust)
         {
-            myParent.setSCurrentCustomer(this.cust);
+            myParent.setCurrentCustomer(this.cust);
             this.txtCustomerID.Text = cust.getCustomerID();
             this.txtCompanyName.Text = cust.getName();
             this.txtContact.Text = cust.getContact();

@@ -53,7 +53,7 @@ namespace VeldeRex
             return CRM_connectionString;
         }
 
-        public string getMasterConncetionString()
+        public string getMasterConnectionString()
         {
             return masterConnectionString;
         }

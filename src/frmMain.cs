@@ -54,7 +54,7 @@ namespace VeldeRex
 		/// Makes the customer current: it shows in the title bar and fills the Product Modules
 		/// and Notes menus.
 		/// </summary>
-		public void setSCurrentCustomer(Customer customer)
+		public void setCurrentCustomer(Customer customer)
 		{
 			_currentCustomer = customer;
 			this.Text = "VeldeRex - " + customer.getCustomerID() + " " + customer.getName();
@@ -151,7 +151,7 @@ namespace VeldeRex
 		{
 			DataGrid grid = _searchUsersFrm.getSearchResultGrid();
 			if (grid.CurrentRowIndex < 0) return;
-			setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(grid[grid.CurrentRowIndex, 0].ToString()), sqlConnMain));
+			setCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(grid[grid.CurrentRowIndex, 0].ToString()), sqlConnMain));
 		}
 
 		private void menuItem3_Click(object sender, System.EventArgs e)
@@ -159,7 +159,7 @@ namespace VeldeRex
 			ListUsersFrm listUsers = new ListUsersFrm();
 			if (listUsers.ShowDialog() == DialogResult.OK && listUsers.getSelectedCustomer() != null)
 			{
-				setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(listUsers.getSelectedCustomer().getCustomerID()), sqlConnMain));
+				setCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(listUsers.getSelectedCustomer().getCustomerID()), sqlConnMain));
 			}
 		}
 

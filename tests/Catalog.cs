@@ -32,7 +32,7 @@ namespace VeldeRex.Tests
         /// </summary>
         public CustomerProducts OpenProducts(frmMain main)
         {
-            main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(CustID), main.sqlConnMain));
+            main.setCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(CustID), main.sqlConnMain));
             Ui.Menu(main, "menuItem4");
             return Ui.Child<CustomerProducts>(main);
         }

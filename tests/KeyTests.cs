@@ -75,7 +75,7 @@ namespace VeldeRex.Tests
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
-                main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(catalog.CustID), main.sqlConnMain));
+                main.setCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(catalog.CustID), main.sqlConnMain));
                 Ui.MenuEntry(main, "menuItem5", catalog.ProductID);
                 CustomerProductDetailsFRM details = Ui.Child<CustomerProductDetailsFRM>(main);
                 DataGridView grid = Ui.Get<DataGridView>(details, "dataGridView1");

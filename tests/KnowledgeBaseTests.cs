@@ -42,7 +42,7 @@ namespace VeldeRex.Tests
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
-                main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new DorraTecDLL.Business.Customer(catalog.CustID), main.sqlConnMain));
+                main.setCurrentCustomer(new CustomerDM().LoadCustomer(new DorraTecDLL.Business.Customer(catalog.CustID), main.sqlConnMain));
                 Ui.Answer(form => { check(form); form.DialogResult = DialogResult.Cancel; });
                 Ui.Menu(main, "menuItem6");
             });

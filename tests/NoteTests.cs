@@ -28,7 +28,7 @@ namespace VeldeRex.Tests
                 Employee employee;
                 frmMain main = Ui.MainWindow(out employee);
                 string screenName = (string)Data.Scalar(Data.Crm, "SELECT ScreenName FROM App_Users WHERE ID = @id", "@id", employee.getEmployeeID());
-                main.setSCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(catalog.CustID), main.sqlConnMain));
+                main.setCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(catalog.CustID), main.sqlConnMain));
                 Ui.Answer(form =>
                 {
                     Pick(Ui.Get<ComboBox>(form, "cmbNoteType"), "Task");
