@@ -337,7 +337,7 @@ namespace VeldeRex
         private List<string> DocumentLine(string row)
         {
             var tokens = new List<string>();
-            var TempString = row;
+            var token = row;
             var searchLoc = 0;
             // Tokens are added while a comma is still left in the rest of the row; what follows
             // the last comma is the last token.
@@ -351,16 +351,16 @@ namespace VeldeRex
                 if (row.IndexOf("\"") < row.IndexOf(",") && row.IndexOf("\"") != -1)
                 {
                     searchLoc = row.Substring(1).IndexOf("\"");
-                    TempString = row.Substring(1, searchLoc);
+                    token = row.Substring(1, searchLoc);
                     searchLoc += 2;
                 }
                 else
                 {
                     searchLoc = row.IndexOf(",");
-                    TempString = row.Substring(0, searchLoc);
+                    token = row.Substring(0, searchLoc);
                 }
 
-                tokens.Add(TempString);
+                tokens.Add(token);
                 // A quoted field that closes the row is its last token.
                 if (searchLoc >= row.Length) return tokens;
                 row = row.Substring(searchLoc + 1);
@@ -425,31 +425,31 @@ namespace VeldeRex
             // "File Name" key written by AddFieldMapSaving.
             if (ret > 0 && sb.ToString().Equals(filePath.Substring(filePath.LastIndexOf('\\') + 1)))
             {
-                StringBuilder A = new StringBuilder(1024);
-                StringBuilder B = new StringBuilder(1024);
+                StringBuilder sourceArray = new StringBuilder(1024);
+                StringBuilder targetArray = new StringBuilder(1024);
                 // Source_Array and Target_Array are parallel lists, so entry i of one pairs with
                 // entry i of the other. Values longer than the 1024-character buffer are cut short
                 // when read.
-                GetPrivateProfileString(fillFieldSection, "Source_Array", string.Empty, A, 1024, iniFileName);
-                GetPrivateProfileString(fillFieldSection, "Target_Array", string.Empty, B, 1024, iniFileName);
+                GetPrivateProfileString(fillFieldSection, "Source_Array", string.Empty, sourceArray, 1024, iniFileName);
+                GetPrivateProfileString(fillFieldSection, "Target_Array", string.Empty, targetArray, 1024, iniFileName);
 
                 // Splitting "{a;b}" gives empty entries before and after the names. Those are
                 // skipped by the blank check below, and they fall at the same positions in both
                 // arrays, so the pairs stay aligned. A field name that contains ';', '{' or '}'
                 // would split into extra entries.
-                var A_Array = A.ToString().Split(new char[] { '{', ';', '}' });
-                var B_Array = B.ToString().Split(new char[] { '{', ';', '}' });
+                var sourceFields = sourceArray.ToString().Split(new char[] { '{', ';', '}' });
+                var targetFields = targetArray.ToString().Split(new char[] { '{', ';', '}' });
 
-                for (int i = 0; i < A_Array.Length; i++)
+                for (int i = 0; i < sourceFields.Length; i++)
                 {
-                    if (A_Array[i].Trim() != string.Empty)
+                    if (sourceFields[i].Trim() != string.Empty)
                     {
                         for (int j = 0; j < dgFieldMapping.RowCount; j++)
                         {
-                            if (A_Array[i].Equals(this.dgFieldMapping.Rows[j].Cells["Original Field"].Value.ToString()))
+                            if (sourceFields[i].Equals(this.dgFieldMapping.Rows[j].Cells["Original Field"].Value.ToString()))
                             {
                                 var row = this.dgFieldMapping.Rows[j];
-                                    row.Cells["Mapped Fields"].Value = B_Array[i];
+                                    row.Cells["Mapped Fields"].Value = targetFields[i];
                                     row.DataGridView.AutoResizeColumn(1, DataGridViewAutoSizeColumnMode.DisplayedCells);    
                             }
                         }
@@ -513,8 +513,7 @@ namespace VeldeRex
             }
             else
             {
-                var dv = new DataView();
-                dv = (DataView)dgPreview.DataSource;
+                var dv = (DataView)dgPreview.DataSource;
                 // Unticking puts the header texts back as a first data row and restores the
                 // "Column n" headers.
                 dv.Table.Rows.InsertAt(dv.Table.NewRow(), 0);
@@ -752,8 +751,8 @@ namespace VeldeRex
                 // The index of the mapping row is also the index of the preview column, because
                 // MapFromDataGrid adds one mapping row per preview column, in the same order. If a
                 // field is mapped to more than one row, the first match wins. -1 means unmapped.
-                if (((System.Windows.Forms.DataGridViewComboBoxCell)(this.dgFieldMapping["Mapped Fields", i])).Value != null 
-                    && ((System.Windows.Forms.DataGridViewComboBoxCell)(this.dgFieldMapping["Mapped Fields", i])).Value.ToString().Equals(field))
+                if (this.dgFieldMapping["Mapped Fields", i].Value != null 
+                    && this.dgFieldMapping["Mapped Fields", i].Value.ToString().Equals(field))
                 {
                     return i;
                 }
@@ -767,8 +766,8 @@ namespace VeldeRex
         /// </summary>
         private void AddFieldMapSaving()
         {
-            var A = "{";
-            var B = "{";
+            var sourceArray = "{";
+            var targetArray = "{";
 
             // Only rows that have a mapped field are written, so a saved layout never contains
             // blank pairs.
@@ -778,14 +777,14 @@ namespace VeldeRex
 
                 if (mappedField != null)
                 {
-                    A = A + this.dgFieldMapping.Rows[i].Cells["Original Field"].Value.ToString() + ";";
-                    B = B + mappedField.ToString() + ";";
+                    sourceArray = sourceArray + this.dgFieldMapping.Rows[i].Cells["Original Field"].Value.ToString() + ";";
+                    targetArray = targetArray + mappedField.ToString() + ";";
                 }
             }
 
-            // When no row is mapped, A is still just "{" and nothing is written, so the last saved
-            // layout is kept.
-            if (A.Length > 1)
+            // When no row is mapped, sourceArray is still just "{" and nothing is written, so the
+            // last saved layout is kept.
+            if (sourceArray.Length > 1)
             {
                 var fillFieldSection = "Import layout";                
 
@@ -793,17 +792,17 @@ namespace VeldeRex
 
                 var charsToTrim = new char[] { ';' };
 
-                A = A.TrimEnd(charsToTrim);
-                A = A + "}";
+                sourceArray = sourceArray.TrimEnd(charsToTrim);
+                sourceArray = sourceArray + "}";
 
-                B = B.TrimEnd(charsToTrim);
-                B = B + "}";
+                targetArray = targetArray.TrimEnd(charsToTrim);
+                targetArray = targetArray + "}";
 
                 // Stores the file name without its folder, which is the form InitializeMappings
                 // compares against.
                 WritePrivateProfileString(fillFieldSection, "File Name", this.txtFileName.Text.Substring(this.txtFileName.Text.LastIndexOf('\\') + 1), iniFileName);                
-                WritePrivateProfileString(fillFieldSection, "Source_Array", A, iniFileName);
-                WritePrivateProfileString(fillFieldSection, "Target_Array", B, iniFileName);
+                WritePrivateProfileString(fillFieldSection, "Source_Array", sourceArray, iniFileName);
+                WritePrivateProfileString(fillFieldSection, "Target_Array", targetArray, iniFileName);
             }
         }
 
