@@ -116,7 +116,6 @@ namespace VeldeRex
             // The path is relative, so the file is written to the process working directory, and
             // the generator and result file are found there too.
             XmlTextWriter xwconfig_generator = new System.Xml.XmlTextWriter("config-autogenerator.xml", null);
-            int f;
             try
             {
                 xwconfig_generator.Formatting = Formatting.Indented;
@@ -150,7 +149,7 @@ namespace VeldeRex
                 xwconfig_generator.WriteStartElement("Modules");
                 // Count-1 skips the trailing new-row placeholder row that the grid shows for user
                 // entry.
-                for (f = 0; f < dataGridView1.Rows.Count-1; f++)
+                for (int f = 0; f < dataGridView1.Rows.Count-1; f++)
                 {
                     try
                     {

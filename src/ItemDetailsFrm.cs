@@ -596,7 +596,7 @@ namespace VeldeRex
                         // Every link is tied to the item's internal ID, not to the item code typed in
                         // txtItem.
                         mdlLink.setItemID(_activeItem.getInItemID());
-                        mdlLink.setModuleItemID(int.Parse(((DataGridViewComboBoxCell)dgrTemp.Cells["dgViewModule"]).Value.ToString()));
+                        mdlLink.setModuleItemID(int.Parse(dgrTemp.Cells["dgViewModule"].Value.ToString()));
                         // A blank price leaves the link's current price as it is rather than setting
                         // it to zero. float.Parse reads the text with the current culture's decimal
                         // separator.

@@ -682,13 +682,13 @@ namespace VeldeRex
 			SqlCommand command = new SqlCommand(SQL,connection);
 			// The filter uses _activeCustomer, so this needs an active customer to be set.
 			command.Parameters.AddWithValue("@ExID", _activeCustomer.getInCustomerID());
-			SqlDataAdapter contactAdapter = new SqlDataAdapter();
-			DataTable contactTable = new DataTable("Products");
-			contactAdapter.SelectCommand = command;
+			SqlDataAdapter productsAdapter = new SqlDataAdapter();
+			DataTable productsTable = new DataTable("Products");
+			productsAdapter.SelectCommand = command;
             
-			contactAdapter.Fill(contactTable);
+			productsAdapter.Fill(productsTable);
 			
-			cmbProducts.DataSource = contactTable;
+			cmbProducts.DataSource = productsTable;
 			cmbProducts.DisplayMember = "Name";
 			cmbProducts.ValueMember = "ItemID";
 		}
@@ -706,13 +706,13 @@ namespace VeldeRex
                 ";
 			
 			SqlCommand command = new SqlCommand(SQL,connection);
-			SqlDataAdapter contactAdapter = new SqlDataAdapter();
-            DataTable contactTable = new DataTable("NoteTypes");
-			contactAdapter.SelectCommand = command;
+			SqlDataAdapter noteTypesAdapter = new SqlDataAdapter();
+            DataTable noteTypesTable = new DataTable("NoteTypes");
+			noteTypesAdapter.SelectCommand = command;
 			
-			contactAdapter.Fill(contactTable);
+			noteTypesAdapter.Fill(noteTypesTable);
 			
-			cmbNoteType.DataSource = contactTable;
+			cmbNoteType.DataSource = noteTypesTable;
 			cmbNoteType.DisplayMember = "Name";
 			cmbNoteType.ValueMember = "ID";
 		}
@@ -967,36 +967,34 @@ namespace VeldeRex
 		/// <param name="ID">Note ID</param>
 		public void SetNoteID(int ID)
 		{
-			CustomerNote temp = new CustomerNote();
-			temp.setNoteID(ID);
 			// This takes the first note returned for the ID, so a lookup that returns no notes
 			// fails here.
-			temp = (new CustomerNoteDM()).LoadCustomerNoteByNoteID(ID,new SqlConnection(Globals.CRM_connectionString)).getNoteByIndex(0);
+			CustomerNote note = (new CustomerNoteDM()).LoadCustomerNoteByNoteID(ID,new SqlConnection(Globals.CRM_connectionString)).getNoteByIndex(0);
 
 			string name = ""; //CUSTOMER'S NAME
 			// An ExID starting with "P" is a prospect, and its ID is the rest of the string
 			// ("P123" gives "123"). Any other ExID is a customer's InCustID.
-			if(temp.getExID().StartsWith("P"))
+			if(note.getExID().StartsWith("P"))
 			{
-				name = (new ProspectDM()).LoadProspectByID(new Prospect(temp.getExID().Substring(1)),new SqlConnection(Globals.CRM_connectionString)).getName();
+				name = (new ProspectDM()).LoadProspectByID(new Prospect(note.getExID().Substring(1)),new SqlConnection(Globals.CRM_connectionString)).getName();
 			}
 			else
 			{
-				name = (new CustomerDM()).LoadCustomer(new Customer(int.Parse(temp.getExID())),new SqlConnection(Globals.connectionString)).getName();
+				name = (new CustomerDM()).LoadCustomer(new Customer(int.Parse(note.getExID())),new SqlConnection(Globals.connectionString)).getName();
 			}
 
 			this.txtCustomer.Text = name;
-			txtHistory.Text = temp.getNote();
-			txtSubject.Text = temp.getNoteSubject();
-			cmbAssignToID.Text = temp.getAssignTo().ToString();
-			cmbAvailableForID.Text = temp.getAvailableFor().ToString();
-			cmbStatus.SelectedIndex = temp.getNoteStatus();
-			cmbPriority.SelectedIndex = temp.getNotePriority();
+			txtHistory.Text = note.getNote();
+			txtSubject.Text = note.getNoteSubject();
+			cmbAssignToID.Text = note.getAssignTo().ToString();
+			cmbAvailableForID.Text = note.getAvailableFor().ToString();
+			cmbStatus.SelectedIndex = note.getNoteStatus();
+			cmbPriority.SelectedIndex = note.getNotePriority();
 			// The date is copied only when it lies strictly between DateTime.MinValue and
 			// DateTime.MaxValue. Otherwise the picker keeps today's date.
-			if(temp.getExecutionDateTime() > DateTime.MinValue && temp.getExecutionDateTime() < DateTime.MaxValue)
+			if(note.getExecutionDateTime() > DateTime.MinValue && note.getExecutionDateTime() < DateTime.MaxValue)
 			{
-				dtpExecutionDate.Value = temp.getExecutionDateTime();
+				dtpExecutionDate.Value = note.getExecutionDateTime();
 			}
 			// Setting index 0 raises cmbNoteType_SelectedIndexChanged, which sets the date and
 			// assignment visibility for the first type.
