@@ -145,16 +145,16 @@ namespace VeldeRex
 
 		private void ListUsersFrm_Load(object sender, System.EventArgs e)
 		{
-			SqlDataAdapter myCommand = new SqlDataAdapter("", sqlConnMain);
+			SqlDataAdapter myAdapter = new SqlDataAdapter("", sqlConnMain);
 			// This inner join drops any Cust row whose usrUserTypeID has no match in usrUserType.
-			myCommand.SelectCommand = new SqlCommand("SELECT Cust.*, usrUserType.Description As usrUserTypeDesc FROM Cust, usrUserType WHERE usrUserTypeID = usrUserType.ID", sqlConnMain);
-			myCommand.UpdateCommand = new SqlCommand("UPDATE Cust SET Tel1 = @Tel1, Contact=@Contact, Name=@Name, Fax=@Fax,Email=@Email");
+			myAdapter.SelectCommand = new SqlCommand("SELECT Cust.*, usrUserType.Description As usrUserTypeDesc FROM Cust, usrUserType WHERE usrUserTypeID = usrUserType.ID", sqlConnMain);
+			myAdapter.UpdateCommand = new SqlCommand("UPDATE Cust SET Tel1 = @Tel1, Contact=@Contact, Name=@Name, Fax=@Fax,Email=@Email");
 			// The table name must match the table style's MappingName "Customers", or the grid
 			// ignores the ID, name and contact column styles.
 			DataTable dtCustomers = new DataTable("Customers");
 			
 			// Fill opens the closed connection itself and closes it again afterwards.
-			myCommand.Fill(dtCustomers);
+			myAdapter.Fill(dtCustomers);
 
 			dgAvailableCustomers.DataSource = dtCustomers;
 		}
