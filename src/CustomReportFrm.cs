@@ -858,7 +858,7 @@ namespace VeldeRex
                 foreach(Control c in ctrl.Controls)
                 {
                     if(c is System.Windows.Forms.RadioButton) ((System.Windows.Forms.RadioButton)c).Checked = false;
-                    if (c is System.Windows.Forms.TextBox) ((System.Windows.Forms.TextBox)c).Text = "";
+                    if (c is System.Windows.Forms.TextBox) c.Text = "";
                 }
             }
             cust = null;
@@ -933,14 +933,14 @@ namespace VeldeRex
                                                 if (((System.Windows.Forms.RadioButton)c).Checked)
                                                 {
                                                     responseID = rf.getID();
-                                                    responseValue = ((System.Windows.Forms.RadioButton)c).Text;
+                                                    responseValue = c.Text;
                                                     break;
                                                 }
                                             }
                                             if (c is System.Windows.Forms.TextBox)
                                             {
                                                 responseID = rf.getID();
-                                                responseValue = ((System.Windows.Forms.TextBox)c).Text;
+                                                responseValue = c.Text;
                                                 break;
                                             }
                                         }

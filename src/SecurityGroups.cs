@@ -77,7 +77,7 @@ namespace VeldeRex
 			sqlDataReader.Close();
 			sqlConnection.Close();
 			// Apply is enabled only when the combo has text.
-			if (this.cmbGroup.Text != "" && this.cmbGroup.Text != "")
+			if (this.cmbGroup.Text != "")
 			{
 				this.btnApply.Enabled = true;
 				return;
@@ -124,7 +124,7 @@ namespace VeldeRex
 			}
 			sqlDataReader.Close();
 			sqlConnection.Close();
-			if (this.cmbGroup.Text != "" && this.cmbGroup.Text != "")
+			if (this.cmbGroup.Text != "")
 			{
 				this.btnApply.Enabled = true;
 				return;
