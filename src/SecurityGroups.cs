@@ -16,6 +16,10 @@ namespace VeldeRex
 
 		private ComboBox cmbGroup;
 
+		private Label label2;
+
+		private ComboBox cmbUser;
+
 		private Button btnApply;
 
 		private TextBox txtGroupID;
@@ -96,7 +100,7 @@ namespace VeldeRex
 			sqlConnection.Open();
 			SqlCommand sqlCommand = new SqlCommand("", sqlConnection);
 			sqlCommand.CommandText = "SELECT ID from App_Users WHERE ScreenName = @ScreenName";
-			sqlCommand.Parameters.AddWithValue("@ScreenName", this.cmbGroup.Text);
+			sqlCommand.Parameters.AddWithValue("@ScreenName", this.cmbUser.Text);
 			SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 			while (sqlDataReader.Read())
 			{
@@ -159,12 +163,11 @@ namespace VeldeRex
 		}
 
 		/// <summary>
-		/// Both loaders fill the same combo and clear it first. Because SecurityGroups_Load calls
-		/// LoadGroups last, the combo ends up holding only group names.
+		/// Lists the users' screen names in cmbUser; LoadGroups lists the groups in cmbGroup.
 		/// </summary>
 		private void LoadUsers()
 		{
-			this.cmbGroup.Items.Clear();
+			this.cmbUser.Items.Clear();
 			SqlConnection sqlConnection = new SqlConnection(Globals.CRM_connectionString);
 			sqlConnection.Open();
 			SqlCommand sqlCommand = new SqlCommand("", sqlConnection);
@@ -172,7 +175,7 @@ namespace VeldeRex
 			SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 			while (sqlDataReader.Read())
 			{
-				this.cmbGroup.Items.Add(sqlDataReader.GetValue(0).ToString());
+				this.cmbUser.Items.Add(sqlDataReader.GetValue(0).ToString());
 			}
 			sqlDataReader.Close();
 			sqlConnection.Close();
@@ -195,7 +198,7 @@ namespace VeldeRex
 		}
 
 		/// <summary>
-		/// The order matters: whichever loader runs second decides the combo's contents.
+		/// Fills the user combo and the group combo.
 		/// </summary>
 		private void SecurityGroups_Load(object sender, EventArgs e)
 		{
@@ -230,6 +233,8 @@ namespace VeldeRex
 		{
 			this.label1 = new Label();
 			this.cmbGroup = new ComboBox();
+			this.label2 = new Label();
+			this.cmbUser = new ComboBox();
 			this.btnApply = new Button();
 			this.txtGroupID = new TextBox();
 			this.txtUserID = new TextBox();
@@ -257,6 +262,18 @@ namespace VeldeRex
 			this.cmbGroup.Size = new Size(206, 21);
 			this.cmbGroup.TabIndex = 1;
 			this.cmbGroup.SelectedIndexChanged += new EventHandler(this.cmbGroup_SelectedIndexChanged);
+			this.label2.AutoSize = true;
+			this.label2.Location = new Point(340, 59);
+			this.label2.Name = "label2";
+			this.label2.Size = new Size(80, 13);
+			this.label2.TabIndex = 2;
+			this.label2.Text = "User to Modify:";
+			this.cmbUser.FormattingEnabled = true;
+			this.cmbUser.Location = new Point(426, 56);
+			this.cmbUser.Name = "cmbUser";
+			this.cmbUser.Size = new Size(206, 21);
+			this.cmbUser.TabIndex = 3;
+			this.cmbUser.SelectedIndexChanged += new EventHandler(this.cmbUser_SelectedIndexChanged);
 			this.btnApply.Location = new Point(147, 12);
 			this.btnApply.Name = "btnApply";
 			this.btnApply.Size = new Size(97, 23);
@@ -337,6 +354,8 @@ namespace VeldeRex
 			base.Controls.Add(this.txtUserID);
 			base.Controls.Add(this.txtGroupID);
 			base.Controls.Add(this.btnApply);
+			base.Controls.Add(this.cmbUser);
+			base.Controls.Add(this.label2);
 			base.Controls.Add(this.cmbGroup);
 			base.Controls.Add(this.label1);
 			base.Name = "SecurityGroups";

@@ -93,30 +93,33 @@ namespace VeldeRex.Tests
         }
 
         [Fact]
-        public void GroupSecurityRightsCreatesAGroupAndTakesThePickedOneForNoOtherUser()
+        public void GroupSecurityRightsCreatesAGroupAndMovesThePickedUserIntoThePickedGroupAlone()
         {
             string existing = Data.Unique("Group");
             int existingID = Data.Insert(Data.Crm, "App_Security_Groups", "Name", existing);
-            int user = Data.Insert(Data.Crm, "App_Users", "ScreenName", Data.Unique("user"), "Password", "pw");
+            string screenName = Data.Unique("user");
+            int user = Data.Insert(Data.Crm, "App_Users", "ScreenName", screenName, "Password", "pw");
+            int other = Data.Insert(Data.Crm, "App_Users", "ScreenName", Data.Unique("other"), "Password", "pw");
             Data.Insert(Data.Crm, "App_Users_Security_Groups", "ID_User", user, "ID_Security_Group", existingID);
+            Data.Insert(Data.Crm, "App_Users_Security_Groups", "ID_User", other, "ID_Security_Group", existingID);
             string created = Data.Unique("New");
-            string pickedID = null;
             Ui.Run(() =>
             {
                 frmMain main = Ui.MainWindow();
                 Ui.Menu(main, "menuItem13");
                 SecurityGroups groups = Ui.Child<SecurityGroups>(main);
                 ComboBox combo = Ui.Get<ComboBox>(groups, "cmbGroup");
-                Assert.True(combo.Items.Contains(existing));
+                Assert.False(combo.Items.Contains(screenName));
                 Ui.Get<TextBox>(groups, "textBox1").Text = created;
                 Ui.Call(groups, "btnNew_Click");
-                Assert.True(combo.Items.Contains(created));
+                Pick(Ui.Get<ComboBox>(groups, "cmbUser"), screenName);
+                Assert.Equal(existing, combo.Text);
                 Pick(combo, created);
-                pickedID = Ui.Get<TextBox>(groups, "txtGroupID").Text;
                 Ui.Call(groups, "btnApply_Click");
             });
-            Assert.Equal(Data.Scalar(Data.Crm, "SELECT ID FROM App_Security_Groups WHERE Name = @n", "@n", created).ToString(), pickedID);
-            Assert.Equal(existingID, Data.Scalar(Data.Crm, "SELECT ID_Security_Group FROM App_Users_Security_Groups WHERE ID_User = @u", "@u", user));
+            object createdID = Data.Scalar(Data.Crm, "SELECT ID FROM App_Security_Groups WHERE Name = @n", "@n", created);
+            Assert.Equal(createdID, Data.Scalar(Data.Crm, "SELECT ID_Security_Group FROM App_Users_Security_Groups WHERE ID_User = @u", "@u", user));
+            Assert.Equal(existingID, Data.Scalar(Data.Crm, "SELECT ID_Security_Group FROM App_Users_Security_Groups WHERE ID_User = @u", "@u", other));
         }
     }
 }
