@@ -1125,7 +1125,9 @@ namespace VeldeRex
                         sqlConnMain.Close();
                     }
                        
-					// Bind the Results
+					// Bind the Results. The grid is read-only, so its view takes no new row; Mono's
+					// DataGrid would otherwise edit a first row that an empty result lacks.
+					myTable.DefaultView.AllowNew = false;
 					dgSearchResults.DataSource = myTable;
 				}
                 catch (Exception) {

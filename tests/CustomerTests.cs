@@ -61,6 +61,10 @@ namespace VeldeRex.Tests
                 grid.CurrentRowIndex = 0;
                 Ui.Call(grid, "OnDoubleClick", EventArgs.Empty);
                 Assert.Contains("S" + u + "A", main.Text);
+                // A search with no match leaves an empty grid that still takes the focus.
+                Ui.Get<TextBox>(search, "txtCustomerID").Text = "None" + u;
+                Assert.Equal(0, search_().Rows.Count);
+                Ui.Call(grid, "OnEnter", EventArgs.Empty);
             });
         }
 
