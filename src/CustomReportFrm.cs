@@ -400,6 +400,9 @@ namespace VeldeRex
             {
                 if (components != null)
                     components.Dispose();
+                // The search screen outlives this form, so its grid lets go of this form's handler.
+                if (searchUser != null)
+                    searchUser.getSearchResultGrid().DoubleClick -= new EventHandler(this.searchUsers_dgSearchResults_DoubleClick);
             }
             base.Dispose(disposing);
         }

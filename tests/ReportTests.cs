@@ -180,6 +180,14 @@ namespace VeldeRex.Tests
                 Ui.Call(report, "btnSubmit_Click");
                 Assert.Equal(new[] { "Else" + _u }, Listed(report));
                 Ui.Get<ListBox>(report, "lstMyCustomers").Items.Clear();
+                // Once the form is closed, a double-click in the search still open is the main
+                // window's alone.
+                report.Close();
+                Ui.Get<TextBox>(search, "txtCustomerID").Text = "Held" + _u;
+                Ui.Call(search, "btnSearch_Click");
+                search.getSearchResultGrid().CurrentRowIndex = 0;
+                Ui.Call(search.getSearchResultGrid(), "OnDoubleClick", EventArgs.Empty);
+                Assert.Contains("Held" + _u, main.Text);
             });
             Assert.Equal(DBNull.Value, CheckedOutBy("Free" + _u));
             Assert.Equal(new[] { "Customer Currently Checked Out" }, Ui.Messages.ToArray());
