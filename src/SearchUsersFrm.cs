@@ -1126,8 +1126,13 @@ namespace VeldeRex
                     }
                        
 					// Bind the Results. The grid is read-only, so its view takes no new row; Mono's
-					// DataGrid would otherwise edit a first row that an empty result lacks.
+					// DataGrid would otherwise edit a first row that an empty result lacks. Rows
+					// selected in the earlier result are let go first: Mono's DataGrid keeps their
+					// numbers, and its next mouse-down walks them past the end of a shorter result.
 					myTable.DefaultView.AllowNew = false;
+					DataTable shown = dgSearchResults.DataSource as DataTable;
+					for (int row = 0; shown != null && row < shown.Rows.Count; row++)
+						if (dgSearchResults.IsSelected(row)) dgSearchResults.UnSelect(row);
 					dgSearchResults.DataSource = myTable;
 				}
                 catch (Exception) {

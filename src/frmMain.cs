@@ -150,7 +150,7 @@ namespace VeldeRex
 		private void searchResults_DoubleClick(object sender, System.EventArgs e)
 		{
 			DataGrid grid = _searchUsersFrm.getSearchResultGrid();
-			if (grid.CurrentRowIndex < 0) return;
+			if (grid.CurrentRowIndex < 0 || grid.CurrentRowIndex >= ((System.Data.DataTable)grid.DataSource).Rows.Count) return;
 			setCurrentCustomer(new CustomerDM().LoadCustomer(new Customer(grid[grid.CurrentRowIndex, 0].ToString()), sqlConnMain));
 		}
 

@@ -38,8 +38,13 @@ namespace VeldeRex.Tests
                     Ui.Call(search, "btnSearch_Click");
                     return (DataTable)search.getSearchResultGrid().DataSource;
                 };
+                // A click on a row header through the grid's mouse path selects that row.
+                DataGrid grid = search.getSearchResultGrid();
+                Action<int> clickRowHeader = r => Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, grid.GetCellBounds(r, 0).Y + 2, 0));
                 Ui.Get<TextBox>(search, "txtCustomerID").Text = "S" + u;
                 Assert.Equal(2, search_().Rows.Count);
+                clickRowHeader(1);
+                Assert.True(grid.IsSelected(1));
                 for (int i = 0; i < boxes.Length + combos.Length; i++)
                 {
                     foreach (string box in boxes) Ui.Get<TextBox>(search, box).Text = "";
@@ -57,14 +62,17 @@ namespace VeldeRex.Tests
                 Assert.Equal(new DateTime(2026, 3, 4), row["LastUpdate"]);
                 Assert.Equal(Data.Scalar(Data.Crm, "SELECT ScreenName FROM App_Users WHERE ID = @id", "@id", employee.getEmployeeID()), row["UserCheckedOutBy"]);
 
-                DataGrid grid = search.getSearchResultGrid();
-                grid.CurrentRowIndex = 0;
+                // The row selected in the longer result is let go, so the shorter one takes the click.
+                clickRowHeader(0);
                 Ui.Call(grid, "OnDoubleClick", EventArgs.Empty);
                 Assert.Contains("S" + u + "A", main.Text);
-                // A search with no match leaves an empty grid that still takes the focus.
+                // A search with no match leaves an empty grid that still takes the focus, and a
+                // double-click in it leaves the current customer as it was.
                 Ui.Get<TextBox>(search, "txtCustomerID").Text = "None" + u;
                 Assert.Equal(0, search_().Rows.Count);
                 Ui.Call(grid, "OnEnter", EventArgs.Empty);
+                Ui.Call(grid, "OnDoubleClick", EventArgs.Empty);
+                Assert.Contains("S" + u + "A", main.Text);
             });
         }
 
