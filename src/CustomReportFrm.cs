@@ -829,7 +829,7 @@ namespace VeldeRex
         {
             DataGrid dSearchResults = searchUser.getSearchResultGrid();
             int i = dSearchResults.CurrentRowIndex;
-            
+            if (i < 0 || i >= ((DataTable)dSearchResults.DataSource).Rows.Count) return;
             
             // Column 0 of the search grid is taken as the customer ID.
             DorraTecDLL.Business.Customer customer = new DorraTecDLL.Business.Customer(dSearchResults[i, 0].ToString());

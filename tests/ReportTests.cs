@@ -179,6 +179,13 @@ namespace VeldeRex.Tests
                 GetMoreCustomers(report, "Else" + _u + ": Land" + _u);
                 Ui.Call(report, "btnSubmit_Click");
                 Assert.Equal(new[] { "Else" + _u }, Listed(report));
+                // A double-click in a search with no match leaves the report as it was.
+                Ui.Get<TextBox>(search, "txtCustomerID").Text = "None" + _u;
+                Ui.Call(search, "btnSearch_Click");
+                Ui.Call(search.getSearchResultGrid(), "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new[] { "Else" + _u }, Listed(report));
+                Assert.Equal("", Ui.Get<TextBox>(report, "txtCustomerID").Text);
+                Ui.Call(report, "btnSubmit_Click");
                 Ui.Get<ListBox>(report, "lstMyCustomers").Items.Clear();
                 // Once the form is closed, a double-click in the search still open is the main
                 // window's alone.
@@ -190,7 +197,8 @@ namespace VeldeRex.Tests
                 Assert.Contains("Held" + _u, main.Text);
             });
             Assert.Equal(DBNull.Value, CheckedOutBy("Free" + _u));
-            Assert.Equal(new[] { "Customer Currently Checked Out" }, Ui.Messages.ToArray());
+            Assert.Equal(new[] { "Customer Currently Checked Out", "Select a customer first please!" }, Ui.Messages.ToArray());
+            Assert.Empty(Data.Rows(Data.Main, "SELECT * FROM usrCustomerRptComplete WHERE ExID = -1").Rows);
         }
 
         [Fact]
